@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ConditionDebug : QuestCondition
+{
+    public bool fulfilled;
+
+    public override bool IsFulfilled()
+    {
+        return fulfilled;
+    }
+}

@@ -1,0 +1,45 @@
+/// <summary>
+/// Values are implicit and sequential from NONE = 0. Unity serializes enum fields as integers, so
+/// inserting or reordering members changes what saved or inspector-set fields mean.
+/// </summary>
+public enum StatusIcon
+{
+	NONE,
+	symptom_debug,
+	symptom_itchiness,
+	symptom_halitosis,
+	symptom_stomachache,
+	symptom_breathingdifficulties,
+	symptom_pain,
+	diagnosis_abscess,
+	diagnosis_acne,
+	diagnosis_arthropathy,
+	diagnosis_bonefracture,
+	diagnosis_calculus,
+	diagnosis_caries,
+	diagnosis_chill,
+	diagnosis_dander,
+	diagnosis_diarrhea,
+	diagnosis_dermatophyte,
+	diagnosis_flea,
+	diagnosis_foreignobject,
+	diagnosis_healthy,
+	diagnosis_heartburn,
+	diagnosis_heartdisease,
+	diagnosis_intestinalparasite,
+	diagnosis_mange,
+	diagnosis_plaque,
+	diagnosis_pneumonia,
+	diagnosis_pregnancy,
+	diagnosis_stomachflu,
+	diagnosis_stomatitis,
+	diagnosis_thorn,
+	diagnosis_tick,
+	diagnosis_toxication,
+	diagnosis_wound,
+	diagnosis_unhealthy,
+	diagnosis_blockedtrunk,
+	diagnosis_hairball,
+	diagnosis_hornfracture,
+	diagnosis_toecrack
+}
