@@ -24,11 +24,11 @@ public class Door:Seat{
 
 
     /// <summary>
-    /// Visible once treatment is received or the patient left the room, or while no room is
+    /// Visible once healed (or any later state) or the patient left the room, or while no room is
     /// assigned yet (any -1 id).
     /// </summary>
     public static bool IsAnimalVisible(AnimalData _ad){
-        if(_ad.illnessData.state==TreatmentState.LeftRoom || _ad.illnessData.state>=TreatmentState.ReceivedTreatment){
+        if(_ad.illnessData.state==TreatmentState.LeftRoom || _ad.illnessData.state>=TreatmentState.Healed){
             return true;
         }
         if(_ad.roomData == null || _ad.roomData.roomId==-1 || _ad.roomData.floorId==-1){

@@ -101,14 +101,14 @@ public class HospitalAchievementSystem : AchievementSystem
 		int[] values = new int[] { 10, 25, 50, 100, 250 };
 		int[] rewards = new int[] { 2, 4, 6, 10, 15 };
 		
-		// Covers every AnimalType from RABBIT to PIG inclusive, five tiers each; values and
+		// Covers every AnimalType from Lion to Rhino inclusive, five tiers each; values and
 		// rewards must have equal lengths.
-		for (int i = (int) AnimalType.RABBIT; i <= (int) AnimalType.PIG; i++)
+		for (int i = (int) AnimalType.Lion; i <= (int) AnimalType.Rhino; i++)
 		{
 			for (int j = 0; j < rewards.Length; j++)
 			{
 				// The tier j + 1 becomes the milestone, which also ends the loca id, for example
-				// AC_HEALED_RABBIT_3 for 50 healed.
+				// AC_HEALED_LION_3 for 50 healed.
 				AddAchievement(new HealedAnimals((AnimalType) i, values[j], rewards[j], (j + 1), "achievement_" + ((AnimalType) i)));
 			}
 		}

@@ -256,10 +256,10 @@ public class HospitalMovie : ScaleformMovie {
 		Illness il = Managers.treatmentManager.GetIllnessById(_ad.illnessData.illnessId);
 		
 		// The index is clamped to the last icon, so a finished treatment keeps showing its final
-		// state. For example, with 3 icons and index 5, it shows 1 -> 2. Index 0 starts from None.
+		// state. For example, with 3 icons and index 5, it shows 1 -> 2. Index 0 starts from NONE.
 		int nextTreatmentIndex = _ad.illnessData.activeTreatmentIndex;
 		int validIndex = Mathf.Min(nextTreatmentIndex, il.statusIcons.Length-1);
-		StatusIcon statusIconFrom = (validIndex == 0) ? StatusIcon.None : il.statusIcons[validIndex-1];
+		StatusIcon statusIconFrom = (validIndex == 0) ? StatusIcon.NONE : il.statusIcons[validIndex-1];
 		StatusIcon statusIconTo = il.statusIcons[validIndex];
 
 		SendToFlash("ShowClipBoard", statusIconFrom.ToString(), statusIconTo.ToString());

@@ -96,7 +96,7 @@ public class MonkeyLady : MonoBehaviour {
             if(!greeting){
                 AnimalData[] all = Game.GetSaveData().animalData;
                 for(int i=0; i<all.Length; i++){
-                    if(all[i].illnessData.state==TreatmentState.None){
+                    if(all[i].illnessData.state==TreatmentState.Waiting){
 
                         StartCoroutine(Greeting());
 

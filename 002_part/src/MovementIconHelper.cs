@@ -75,7 +75,7 @@ public class MovementIconHelper:MonoBehaviour{
         if(animal!=null){
 
             //check if waiting at entrance
-            if(animal.animalData.illnessData.state==TreatmentState.None){
+            if(animal.animalData.illnessData.state==TreatmentState.Waiting){
                 return MovementState.WaitingAtEntrance;
             }else if(animal.animalData.illnessData.state==TreatmentState.LeftRoom){
                 return MovementState.WaitingLeftRoom;

@@ -47,7 +47,7 @@ public class RoomView : DebugUILevel
 		
 		// A lerp of 1 snaps straight to the target pose, because camStartPos and camStartRot are
 		// ignored at that value.
-		CameraPos startPos = GetCameraPos(stationary ? CameraType.Walking : CameraType.Default);
+		CameraPos startPos = GetCameraPos(stationary ? CameraType.DefaultStationary : CameraType.Default);
 		LerpCamPos(startPos, 1);
 		
 		if (animalData == null)
@@ -221,7 +221,7 @@ public class RoomView : DebugUILevel
 		var td = currentTreatment.itemData[numCorrectlyDroppedItems];
 
 		// start stroke game...
-		if (strokeGame == null && td.strokeGameType != StrokeGameType.None)
+		if (strokeGame == null && td.strokeGameType != StrokeGameType.NONE)
 		{
 			Debug.Log("starting stroke game before showing item feedback");
 
@@ -311,7 +311,7 @@ public class RoomView : DebugUILevel
 		{
 			Debug.Log("last item -> back to default camera");
 			StopCoroutine("AnimateCameraPos");
-			StartCoroutine(AnimateCameraPos(stationary ? CameraType.Walking : CameraType.Default));
+			StartCoroutine(AnimateCameraPos(stationary ? CameraType.DefaultStationary : CameraType.Default));
 			
 			// hide hitbox
 			if(currentHitbox != null)
@@ -360,7 +360,7 @@ public class RoomView : DebugUILevel
 			var animalType = animal.animalData.animalType;
 			Game.GetSaveData().achievementData.numHealedAnimals[(int) animalType]++;
 		}
-		else if (finalItem && td.strokeGameAni != StrokeGameAni.End)
+		else if (finalItem && td.strokeGameAni != StrokeGameAni.NONE)
 		{
 			var index = (int) td.strokeGameAni;
 			Game.GetSaveData().achievementData.strokeGamesCompleted[index]++;

@@ -193,7 +193,7 @@ public class TreatmentManager : MonoBehaviour
     {
         _ad.illnessData.state = _healed 
             ? TreatmentState.Healed
-            : TreatmentState.Left;
+            : TreatmentState.LeftRoom;
 
 
         // Clears the room's current animal so RoomView no longer treats it.

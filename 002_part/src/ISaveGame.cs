@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a class that SaveGameManager writes as a savegame.
+/// </summary>
+public interface ISaveGame
+{
+}

@@ -1,0 +1,59 @@
+// Part of the stand-in for the Unity engine: ParticleSystem whose particles fall straight down and collide.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        public struct CollisionEvent
+        {
+            public Vector3 intersection { get; set; }
+            public Vector3 normal { get; set; }
+            public Collider collider { get; set; }
+        }
+
+        readonly List<int> emitted = new List<int>();   // frame of each particle not yet reported
+        GameObject current;
+        CollisionEvent currentEvent;
+        bool playing = true;
+
+        public bool isPlaying { get { return playing; } }
+
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
+        public void Emit(int count) { for (int i = 0; i < count; i++) emitted.Add(Time.frameCount); }
+
+        public int safeCollisionEventSize { get { return 1; } }
+
+        // Filled only while OnParticleCollision is being sent for `other`.
+        public int GetCollisionEvents(GameObject other, CollisionEvent[] events)
+        {
+            if (current == null || other != current || events == null || events.Length == 0) return 0;
+            events[0] = currentEvent;
+            return 1;
+        }
+
+        // Each particle emitted in an earlier frame reports one collision below the system.
+        void Update()
+        {
+            int n = emitted.RemoveAll(f => f < Time.frameCount);
+            for (int i = 0; i < n && this != null && gameObject.activeInHierarchy; i++)
+            {
+                RaycastHit hit;
+                Vector3 pos = transform.position;
+                if (Physics.Raycast(pos, Vector3.down, out hit))
+                {
+                    current = hit.collider.gameObject;
+                    currentEvent = new CollisionEvent { intersection = hit.point, normal = hit.normal, collider = hit.collider };
+                }
+                else
+                {
+                    current = gameObject;
+                    currentEvent = new CollisionEvent { intersection = pos, normal = Vector3.up };
+                }
+                try { gameObject.SendMessage("OnParticleCollision", current, SendMessageOptions.DontRequireReceiver); }
+                finally { current = null; }
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Part of the stand-in for the Unity engine: the UnityScript runtime helpers the converted scripts call.
+using System.Collections;
+
+namespace UnityScript.Lang
+{
+    public static class UnityRuntimeServices
+    {
+        public static IEnumerator GetEnumerator(object obj)
+        {
+            IEnumerable e = obj as IEnumerable;
+            return e != null ? e.GetEnumerator() : new object[] { obj }.GetEnumerator();
+        }
+
+        public static void Update(IEnumerator enumerator, object newValue) { }
+    }
+}
