@@ -63,14 +63,13 @@ public class DailyLogin : Achievement
 			return false;
 
 		int longestStreak = 0;
-		int curStreak = 0;
+		int curStreak = 1;
 
-		// Neighbouring entries one apart count as a consecutive day, so the month end (20240131 to
-		// 20240201) breaks a run. curStreak counts the steps between days, so three days in a row
-		// give 2.
+		// Neighbouring entries one calendar day apart count as consecutive days, also across a month
+		// or year end (20240131 to 20240201). curStreak counts the days, so three days in a row give 3.
 		for (int i = 1; i < earlierDays.Length; i++)
 		{
-			if (earlierDays[i - 1] == earlierDays[i] - 1)
+			if (ToDate(earlierDays[i - 1]).AddDays(1) == ToDate(earlierDays[i]))
 			{
 				// last day has been earlier day
 				curStreak++;
@@ -79,12 +78,17 @@ public class DailyLogin : Achievement
 			
 			// last day not earlier day, make checks and reset curstreak
 			longestStreak = Mathf.Max(longestStreak, curStreak);
-			curStreak = 0;
+			curStreak = 1;
 		}
 
 		longestStreak = Mathf.Max(longestStreak, curStreak);
 		
 		UnityEngine.Debug.Log("floor check for " + nameLocaId + ": " + longestStreak + "/" + numDaysInARow);
 		return longestStreak >= numDaysInARow;
+	}
+
+	static DateTime ToDate(int _day)
+	{
+		return new DateTime(_day / 10000, _day / 100 % 100, _day % 100);
 	}
 }

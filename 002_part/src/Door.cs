@@ -92,8 +92,8 @@ public class Door:Seat{
 
     void UpdateDoor(bool _inside){
 
-        // The names are swapped: "close" plays while a patient is inside, "open" when empty.
-        string open = _inside? "close" : "open";
+        // "open" plays while a patient is at the door, "close" when it is empty.
+        string open = _inside? "open" : "close";
         if(open!=currentAni){
             currentAni=open;
             doorAnim.Play(open);

@@ -416,11 +416,13 @@ public class HospitalMovie : ScaleformMovie {
 			Game.AddRewards(-fp.money, 0, Camera.main.transform.position, true);
 			Debug.Log("floor purchasement success");
 		}
+		else {
+			return;
+		}
 		Game.saveThisFrame = true;
 		
 		//create view object
 		bool isPlannable = floorType == FloorType.Examination || floorType == FloorType.Stationary || floorType == FloorType.WaitRoom;
-		// InsertFloor also runs when floorData is null.
 		Floor floor = Managers.floorManager.InsertFloor(floorData, isPlannable);
 		SoundPlayer.Instance.Play(ESound.floor_appear, floor.transform.position);
 		

@@ -8,7 +8,7 @@ public class RequireLevel : QuestCondition
     public override bool IsFulfilled()
     {
         int xp = Game.GetSaveData().xp;
-        // Passes at this level or any higher one; requireExactLevel is not read.
-        return Game.GetLevelByXp(xp) >= level;
+        // Passes at this level or any higher one; with requireExactLevel only at this level.
+        return requireExactLevel ? Game.GetLevelByXp(xp) == level : Game.GetLevelByXp(xp) >= level;
     }
 }

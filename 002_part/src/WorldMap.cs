@@ -233,9 +233,8 @@ public class WorldMap : DebugUILevel
         Debug.Log("AddCollectibles money="+_money+", xp="+_xp);
 
         List<Transform> spawns = new List<Transform>(collectibleContainer.GetComponentsInChildren<Transform>());
-        // GetComponentsInChildren includes the container itself; this removes the WorldMap
-        // transform, which matches the container only when they are the same object.
-        spawns.Remove(transform); //remove the parent obj!
+        // GetComponentsInChildren includes the container itself, so it is removed from the spawns.
+        spawns.Remove(collectibleContainer); //remove the parent obj!
         for (int i = 0; i < _money; i++)
         {
             AddCoin(ref spawns, CoinType.Money, moneyPrefab);
