@@ -2,6 +2,7 @@
 // printing the game's log. An argument gives the number of frames (default 300, 10 s of game time).
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -13,5 +14,11 @@ public static class Program
 		Scenes.Register();
 		EngineHost.LoadScene(Scenes.first);
 		EngineHost.Frames(frames);
+
+		SaveData save = Game.GetSaveData();
+		Console.WriteLine("level: " + LevelLoader.GetLevel().name + ", day " + save.day + ", money " + save.money + ", xp " + save.xp);
+		Console.WriteLine("floors: " + string.Join(", ", save.floors.Select(f => f.floorType + "/" + f.animalType)));
+		Console.WriteLine("patients on the world map: " + string.Join(", ", save.worldMapQueue.Select(a => a.name)));
+		Console.WriteLine("HUD told: " + string.Join(", ", HospitalMovie.GetInstance().sentToFlash.Select(c => c.Key).Distinct()));
 	}
 }
