@@ -164,7 +164,9 @@ public static class Scenes
 		}
 		for (int i = 0; i < (int)FloorType.COUNT; i++)
 		{
-			EngineHost.RegisterResource("icons/floor_" + ((FloorType)i).ToString().ToLower(), new Texture2D(64, 64));
+			Texture2D icon = new Texture2D(64, 64);
+			icon.name = "floor_" + ((FloorType)i).ToString().ToLower(); // as Unity names a loaded asset
+			EngineHost.RegisterResource("icons/" + icon.name, icon);
 		}
 
 		coinMoney = Coin(CoinType.Money);
