@@ -85,11 +85,15 @@ public class SystemTests
 		Play.Save.money = 321;
 		Play.EnterHospital();
 		Assert.True(File.Exists(SaveFile(folder)));
+		Play.Save.money = 555;
+		Play.Key(KeyCode.Escape); // back to the map, which loads the save: the pending autosave comes first
+		Play.Until(() => LevelLoader.GetLevel() is WorldMap);
+		Assert.Equal(555, Play.Save.money);
 
 		Play.Start(folder);
-		Assert.Equal(321, Play.Save.money);
+		Assert.Equal(555, Play.Save.money);
 		Assert.Equal(1, Play.Save.day);
-		Assert.Equal(new[] { 0, 1 }, Play.Save.collectedAnimals.Select(a => a.id));
+		Assert.Equal(new[] { 0, 1 }, Play.Save.animalData.Concat(Play.Save.collectedAnimals).Select(a => a.id).OrderBy(i => i));
 		Assert.Equal(new[] { FloorType.Base, FloorType.Entrance, FloorType.Examination, FloorType.Roof }, Play.Save.floors.Select(f => f.floorType));
 		Assert.Empty(Play.All<WorldAnimal>().Where(a => !a.isShopAnimal)); // no new day rolled
 

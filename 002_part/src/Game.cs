@@ -73,6 +73,11 @@ public class Game : MonoBehaviour
     }
     
     public static void Load() {
+        // An autosave still pending from the level change is written before the savegame is read.
+        if (saveThisFrame) {
+            saveThisFrame = false;
+            SaveGameHelper.Save();
+        }
         SaveGameHelper.Load();
     }
     
