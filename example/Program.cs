@@ -19,6 +19,7 @@ public static class Program
 		Console.WriteLine("level: " + LevelLoader.GetLevel().name + ", day " + save.day + ", money " + save.money + ", xp " + save.xp);
 		Console.WriteLine("floors: " + string.Join(", ", save.floors.Select(f => f.floorType + "/" + f.animalType)));
 		Console.WriteLine("patients on the world map: " + string.Join(", ", save.worldMapQueue.Select(a => a.name)));
+		Console.WriteLine("HUD arrays filled by the SWF's start: " + HospitalMovie.IsSwfReady());
 		Console.WriteLine("HUD told: " + string.Join(", ", HospitalMovie.GetInstance().sentToFlash.Select(c => c.Key).Distinct()));
 	}
 }
