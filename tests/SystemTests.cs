@@ -95,7 +95,7 @@ public class SystemTests
 		Assert.Equal(1, Play.Save.day);
 		Assert.Equal(new[] { 0, 1 }, Play.Save.animalData.Concat(Play.Save.collectedAnimals).Select(a => a.id).OrderBy(i => i));
 		Assert.Equal(new[] { FloorType.Base, FloorType.Entrance, FloorType.Examination, FloorType.Roof }, Play.Save.floors.Select(f => f.floorType));
-		Assert.Empty(Play.All<WorldAnimal>().Where(a => !a.isShopAnimal)); // no new day rolled
+		Assert.DoesNotContain(Play.All<WorldAnimal>(), a => !a.isShopAnimal); // no new day rolled
 
 		SaveGameHelper.DeleteSaveData();
 		Assert.False(File.Exists(SaveFile(folder)));
