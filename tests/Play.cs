@@ -15,6 +15,7 @@ static class Play
 		EngineHost.Reset();
 		EngineHost.persistentDataPath = _saveFolder ?? Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid());
 		WorldMap.showStartPopup = true;
+		Game.saveThisFrame = false; // static state a previous run may have left
 		Scenes.Register();
 		EngineHost.LoadScene(Scenes.first);
 		Run(0.5f);

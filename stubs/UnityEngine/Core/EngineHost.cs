@@ -22,9 +22,12 @@ namespace UnityEngine
             set { dataPath = value; }
         }
 
-        // Destroys everything without messages and forgets scenes, resources, time and the quit flag.
+        // Ends the run as Unity does (OnDisable, OnDestroy for the scene's objects), then forgets every
+        // object, scene, resource, the time and the quit flag.
         public static void Reset()
         {
+            foreach (GameObject g in Engine.objects.ToArray())
+                if (!g.destroyed && !g.isAsset && g.transform.parent == null) Engine.DestroyNow(g);
             foreach (GameObject g in Engine.objects) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
             Engine.objects.Clear();
             Engine.comps.Clear();
