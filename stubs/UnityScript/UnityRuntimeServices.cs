@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: the UnityScript runtime helpers the converted scripts call.
+// Stands in for the UnityScript runtime (UnityScript.Lang): the helpers that scripts converted from UnityScript call.
 using System.Collections;
 
 namespace UnityScript.Lang
