@@ -13,13 +13,15 @@ static class Play
 	public static void Start(string _saveFolder = null)
 	{
 		EngineHost.Reset();
-		EngineHost.persistentDataPath = _saveFolder ?? Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid());
+		EngineHost.persistentDataPath = _saveFolder ?? NewFolder();
 		WorldMap.showStartPopup = true;
 		Game.saveThisFrame = false; // static state a previous run may have left
 		Scenes.Register();
 		EngineHost.LoadScene(Scenes.first);
 		Run(0.5f);
 	}
+
+	public static string NewFolder() { return Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid()); }
 
 	public static void Run(float _seconds, float _dt = 1f / 30f)
 	{
@@ -92,5 +94,20 @@ static class Play
 		Until(() => Save.worldMapQueue.Length == 0);
 		Tap(Find<WorldBuilding>());
 		Until(() => LevelLoader.GetLevel() is SideViewLevel && Managers.floorManager.floors != null);
+	}
+
+	/// <summary>From the side view: sends a waiting patient to the examination door and enters the room.</summary>
+	public static TreatmentAnimal EnterExaminationRoom()
+	{
+		Until(() => Save.animalData.Any(a => a.illnessData.state == TreatmentState.Waiting && a.wpProgress == 1));
+		Tap(All<WalkingAnimal>().First(w => w.animalData.illnessData.state == TreatmentState.Waiting));
+		Door door = All<Door>().First(d => d.GetFloor().floorData.floorType == FloorType.Examination);
+		Tap(door);
+		MultiButton enter = door.GetComponentsInChildren<MultiButton>(true)[0];
+		Until(() => enter.gameObject.activeInHierarchy);
+		Tap(enter);
+		Until(() => LevelLoader.GetLevel() is RoomView && Find<TreatmentAnimal>() != null);
+		Run(2);
+		return Find<TreatmentAnimal>();
 	}
 }

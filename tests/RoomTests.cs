@@ -12,7 +12,7 @@ public class RoomTests
 	{
 		Play.Start();
 		Play.EnterHospital();
-		TreatmentAnimal animal = BringPatientToExamination();
+		TreatmentAnimal animal = Play.EnterExaminationRoom();
 		AnimalData patient = animal.animalData;
 		Assert.Equal(AnimalType.Lion, patient.animalType);
 		Assert.Equal(new[] { "item_stethoscope", "item_pills" }, Inventory());
@@ -46,7 +46,7 @@ public class RoomTests
 		Play.Save.xp = 5; // level 1 for the flea
 		foreach (AnimalData a in Play.Save.worldMapQueue) a.illnessData.illnessId = flea;
 		Play.EnterHospital();
-		TreatmentAnimal animal = BringPatientToExamination();
+		TreatmentAnimal animal = Play.EnterExaminationRoom();
 		AnimalData patient = animal.animalData;
 		Assert.Equal(new[] { "item_fleashampoo" }, Inventory());
 		Managers.treatmentManager.GetIllnessById(flea).treatmentQueue[0].itemData[0].viewportRect = new Rect(0, 0.5f, 1, 0.5f); // the lower half
@@ -78,7 +78,7 @@ public class RoomTests
 	{
 		Play.Start();
 		Play.EnterHospital();
-		TreatmentAnimal animal = BringPatientToExamination();
+		TreatmentAnimal animal = Play.EnterExaminationRoom();
 		AnimalData patient = animal.animalData;
 		Assert.True(DropOn(animal, "hitbox_body"));
 		Play.Hud.ShowTreatmentItemFeedback(true);
@@ -99,7 +99,7 @@ public class RoomTests
 		Assert.True(Play.Save.money > money);
 		Assert.NotEmpty(Play.All<ClickableCoin>());
 
-		BringPatientToExamination();
+		Play.EnterExaminationRoom();
 		Assert.Equal(money + 10, Play.Save.money); // moneyReward of the cold
 		Assert.Equal(xp + 5, Play.Save.xp);
 	}
@@ -156,7 +156,7 @@ public class RoomTests
 		Play.Start();
 		foreach (AnimalData a in Play.Save.worldMapQueue) a.illnessData.illnessId = fracture;
 		Play.EnterHospital();
-		TreatmentAnimal animal = BringPatientToExamination();
+		TreatmentAnimal animal = Play.EnterExaminationRoom();
 		AnimalData patient = animal.animalData;
 
 		Assert.True(DropOn(animal, "hitbox_body"));
@@ -188,20 +188,6 @@ public class RoomTests
 	}
 
 	/// <summary>Sends the waiting patient to the examination door and enters the room by its button.</summary>
-	static TreatmentAnimal BringPatientToExamination()
-	{
-		Play.Until(() => Play.Save.animalData.Any(a => a.illnessData.state == TreatmentState.Waiting && a.wpProgress == 1));
-		Play.Tap(Play.All<WalkingAnimal>().First(w => w.animalData.illnessData.state == TreatmentState.Waiting));
-		Door door = Play.All<Door>().First(d => d.GetFloor().floorData.floorType == FloorType.Examination);
-		Play.Tap(door);
-		MultiButton enter = door.GetComponentsInChildren<MultiButton>(true)[0];
-		Play.Until(() => enter.gameObject.activeInHierarchy);
-		Play.Tap(enter);
-		Play.Until(() => LevelLoader.GetLevel() is RoomView && Play.Find<TreatmentAnimal>() != null);
-		Play.Run(2);
-		return Play.Find<TreatmentAnimal>();
-	}
-
 	/// <summary>The HUD drops an item at a screen point (its y runs from the top) and reads the result.</summary>
 	static bool Drop(Vector2 _screen)
 	{

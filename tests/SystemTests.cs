@@ -10,28 +10,14 @@ using Xunit;
 
 public class SystemTests
 {
-	static string NewFolder() { return Path.Combine(Path.GetTempPath(), "hospital-test-" + Guid.NewGuid()); }
 	static string SaveFile(string _folder) { return Path.Combine(_folder, "hospital.sav"); }
 	static float Volume(MusicTheme _music) { return _music.GetComponent<AudioSource>().volume; }
 	static object[] LastSent(string _method) { return Play.Sent(_method).Last(); }
 
-	/// <summary>From the side view: waits for the first patient, sends it to the examination door and enters the room.</summary>
-	static void EnterRoom()
-	{
-		Play.Until(() => Play.Save.animalData.Length > 0 && Play.Save.animalData[0].wpProgress == 1);
-		Play.Tap(Play.Find<WalkingAnimal>());
-		Door door = Play.All<Door>().First(d => d.GetFloor().floorData.floorType == FloorType.Examination);
-		Play.Tap(door);
-		MultiButton enter = door.GetComponentsInChildren<MultiButton>(true)[0];
-		Play.Until(() => enter.gameObject.activeInHierarchy);
-		Play.Tap(enter);
-		Play.Until(() => LevelLoader.GetLevel() is RoomView);
-	}
-
 	[Fact]
 	public void SecondDayPlacesCoinsOnTheSpawnsAndTappingOnePaysIt()
 	{
-		string folder = NewFolder();
+		string folder = Play.NewFolder();
 		Play.Start(folder);
 		Play.Save.worldMapQueue = new AnimalData[0]; // day 1 done
 		Play.Key(KeyCode.Escape); // quit saves
@@ -80,7 +66,7 @@ public class SystemTests
 	[Fact]
 	public void SaveIsWrittenOnLevelChangeLoadedOnStartDeletedForNewGameAndMigrated()
 	{
-		string folder = NewFolder();
+		string folder = Play.NewFolder();
 		Play.Start(folder);
 		Play.Save.money = 321;
 		Play.EnterHospital();
@@ -124,10 +110,10 @@ public class SystemTests
 	[Fact]
 	public void BackKeyLeavesRoomClosesPopupsGoesToMapAndQuits()
 	{
-		string folder = NewFolder();
+		string folder = Play.NewFolder();
 		Play.Start(folder);
 		Play.EnterHospital();
-		EnterRoom();
+		Play.EnterExaminationRoom();
 		Play.Key(KeyCode.Escape);
 		Play.Until(() => LevelLoader.GetLevel() is SideViewLevel);
 
@@ -218,7 +204,7 @@ public class SystemTests
 		Assert.Equal(false, LastSent("BlinkDecoButton")[0]);
 		Assert.Equal(5u, a[4].GetArraySize());
 
-		EnterRoom();
+		Play.EnterExaminationRoom();
 		Play.Run(0.5f);
 		Assert.Equal(new object[] { "NONE", "symptom_pain" }, LastSent("ShowClipBoard"));
 	}
@@ -244,7 +230,7 @@ public class SystemTests
 		Assert.Equal(new[] { 0f, 1f, 0f }, new[] { Volume(game.musicBuildMode), Volume(game.atmoOutside), Volume(game.atmoRoom) });
 
 		EngineHost.log.Clear();
-		EnterRoom();
+		Play.EnterExaminationRoom();
 		Play.Run(1.2f);
 		Assert.Equal(new[] { 0f, 0f, 1f }, new[] { Volume(game.musicBuildMode), Volume(game.atmoOutside), Volume(game.atmoRoom) });
 		Assert.Contains("LOG: play select", EngineHost.log); // the patient answers the tap
@@ -254,7 +240,7 @@ public class SystemTests
 	[Fact]
 	public void DebugPanelListsPlayingClipsSetsTimeScaleAndSavesOnButton()
 	{
-		string folder = NewFolder();
+		string folder = Play.NewFolder();
 		Play.Start(folder);
 		Assert.Contains(EngineHost.guiDrawn, g => g.StartsWith("Box:spinner:\nspin: "));
 		Play.Run(1);
