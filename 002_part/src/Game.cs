@@ -74,14 +74,15 @@ public class Game : MonoBehaviour
     
     public static void Load() {
         // An autosave still pending from the level change is written before the savegame is read.
-        if (saveThisFrame) {
-            saveThisFrame = false;
-            SaveGameHelper.Save();
-        }
+        SavePending();
         SaveGameHelper.Load();
     }
     
     private void LateUpdate() {
+        SavePending();
+    }
+
+    private static void SavePending() {
         if (saveThisFrame) {
             saveThisFrame = false;
 
