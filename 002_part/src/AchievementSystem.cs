@@ -33,13 +33,10 @@ public abstract class AchievementSystem : MonoBehaviour
 
 	public abstract void SetCompletedAchievements(int[] _completed);
 
-	public virtual void UpdateAchievements()
-	{
-		StartCoroutine(UpdateAchievements(false));
-	}
+	public abstract void UpdateAchievements();
 
 	/// <summary>
-	/// Checks every achievement not completed yet and unlocks the fulfilled ones. With
+	/// Checks every achievement and unlocks the fulfilled ones. With
 	/// _waitOneFrame the check runs a frame later, so changes made later in the calling frame (a
 	/// reward is often paid before its counter is raised) are counted.
 	/// </summary>
@@ -53,9 +50,9 @@ public abstract class AchievementSystem : MonoBehaviour
 		for (int i = 0; i < achievements.Count; i++)
 		{
 			Achievement a = achievements[i];
-			if (System.Array.IndexOf(GetCompletedAchievements(), a.id) < 0 && a.IsFulfilled())
+			if (a.IsFulfilled())
 			{
-				Debug.Log("achievement unlocked: " + a.nameLocaId);
+				Debug.Log("achievement fulfilled: " + a.nameLocaId);
 				OnAchievementUnlocked(a);
 			}
 		}
@@ -63,16 +60,7 @@ public abstract class AchievementSystem : MonoBehaviour
 		OnAchievementsUpdated();
 	}
 
-	/// <summary>
-	/// Records the id as completed and saves the reward.
-	/// </summary>
-	protected virtual void OnAchievementUnlocked(Achievement _a)
-	{
-		List<int> completed = new List<int>(GetCompletedAchievements());
-		completed.Add(_a.id);
-		SetCompletedAchievements(completed.ToArray());
-		SaveReward(_a.reward);
-	}
+	protected abstract void OnAchievementUnlocked(Achievement _a);
 
 	protected virtual void OnAchievementsUpdated()
 	{
