@@ -302,6 +302,7 @@ public static class Scenes
 		Quest(quests.questContainer, 4).AddComponent<DropItemCorrectly>();
 		Quest(quests.questContainer, 5).AddComponent<MinigameCompleted>();
 		Quest(quests.questContainer, 6).AddComponent<FloorPurchased>();
+		Quest(quests.questContainer, 7).GetComponent<Quest>().doNotShowText = true;
 		GameObject hint = Quest(quests.hintContainer, 100);
 		CanBuyFloor canBuy = hint.AddComponent<CanBuyFloor>();
 		canBuy.floor = FloorType.Examination;
@@ -333,7 +334,7 @@ public static class Scenes
 		map.moneyPrefab = coinMoney;
 		map.xpPrefab = coinXp;
 		map.collectibleContainer = Obj("collectibles", root.transform).transform;
-		for (int i = 0; i < 3; i++) Obj("spawn" + i, map.collectibleContainer, -5 + i * 5, 3.5f, 0);
+		for (int i = 0; i < 3; i++) Obj("spawn" + i, map.collectibleContainer, -5 + i * 5, 3.5f, -1);
 
 		GameObject house = Obj("building", root.transform);
 		WorldBuilding building = house.AddComponent<WorldBuilding>();

@@ -21,7 +21,7 @@ public class SystemTests
 		Play.Start(folder);
 		Play.Save.worldMapQueue = new AnimalData[0]; // day 1 done
 		Play.Key(KeyCode.Escape); // quit saves
-		UnityEngine.Random.seed = 5; // a roll with a money and an xp coin
+		UnityEngine.Random.seed = 29; // a roll with a money and an xp coin, one in the middle
 		Play.Start(folder);
 		Assert.Equal(2, Play.Save.day);
 		Transform container = ((WorldMap)LevelLoader.GetLevel()).collectibleContainer;
@@ -45,7 +45,8 @@ public class SystemTests
 	[Fact]
 	public void HintTakesPriorityThenTheTutorialQuestAdvances()
 	{
-		Play.Start();
+		string folder = Play.NewFolder();
+		Play.Start(folder);
 		Play.Save.money = 100; // the elephant examination room is affordable
 		Play.Save.xp = 5;
 		Play.Run(0.2f);
@@ -61,6 +62,17 @@ public class SystemTests
 		Play.Run(0.2f);
 		Assert.Equal(1, Play.Save.tutorialQuestId);
 		Assert.Equal(new object[] { "TUTORIAL_1", "tutorial_1" }, LastSent("SetTutorialText"));
+
+		Managers.tutorial.SetQuestActive(6); // the last quest with text: buying a floor
+		Play.EnterHospital();
+		Play.Hud.OnLevelLoaded(((ScaleformLevel)LevelLoader.GetLevel()).levelType); // the level's call once the licence check passes
+		Play.Hud.BuyFloor((int)FloorType.Laboratory, (int)AnimalType.All);
+		Play.Run(0.2f);
+		Play.Key(KeyCode.Escape); // back to the map: saved
+		Play.Until(() => LevelLoader.GetLevel() is WorldMap);
+		Play.Start(folder);
+		Assert.Equal(7, Play.Save.tutorialQuestId);
+		Assert.Empty(Play.Sent("SetTutorialText")); // the finished tutorial stays finished
 	}
 
 	[Fact]
@@ -83,11 +95,16 @@ public class SystemTests
 		Assert.Equal(new[] { FloorType.Base, FloorType.Entrance, FloorType.Examination, FloorType.Roof }, Play.Save.floors.Select(f => f.floorType));
 		Assert.DoesNotContain(Play.All<WorldAnimal>(), a => !a.isShopAnimal); // no new day rolled
 
-		SaveGameHelper.DeleteSaveData();
-		Assert.False(File.Exists(SaveFile(folder)));
+		ClickableCoin coin = (ClickableCoin)UnityEngine.Object.Instantiate(((WorldMap)LevelLoader.GetLevel()).moneyPrefab);
+		coin.coinValue = 5; // left on the old map: paid into the old save
+		Play.Hud.OnNewGameButton();
+		Play.Until(() => LevelLoader.GetLevel() is WorldMap && Play.Save.day == 1);
+		Play.Run(0.1f);
 		Assert.Equal(0, Play.Save.money);
 		Assert.Empty(Play.Save.collectedAnimals);
+		Assert.Equal(2, Play.Save.worldMapQueue.Length);
 		Assert.Equal(4, Play.Save.floors.Length);
+		Assert.Contains("<money>0</money>", File.ReadAllText(SaveFile(folder)));
 
 		SaveData old = new SaveData();
 		old.money = 42;

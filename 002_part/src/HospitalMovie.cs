@@ -171,6 +171,12 @@ public class HospitalMovie : ScaleformMovie {
 		DebugUILevel.end = true;
 	}
 	
+	public void OnNewGameButton() {
+		//coins left on the old map are paid into the old save before it is deleted
+		Game.ChangeLevel(Game.levelWorldMap);
+		SaveGameHelper.DeleteSaveData();
+	}
+	
 	public void EnableDecoEditMode(bool _enabled) {
 		DecoManager.EnableEditMode(_enabled);
 		//music can only be activate while deco popup is open
