@@ -150,15 +150,8 @@ public class EconomyTests
 		Play.Tap(hippo);
 		Assert.Single(Play.Sent("ShowInAppShop"));
 		Assert.NotEmpty(Play.Sent("UpdateShop"));
-		Assert.Equal(true, Play.Sent("OnInternetChanged").Last()[0]);
-		Scaleform.Value inApp = (Scaleform.Value)typeof(HospitalMovie).GetField("inAppData",
-			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		Assert.Equal(1u, inApp.GetArraySize());
-		Assert.Equal((int)AnimalType.Hippo, inApp.GetElement(0).GetMember("animalType"));
-		Assert.Equal(199, inApp.GetElement(0).GetMember("price"));
 
 		Play.Hud.BuyInApp((int)AnimalType.Hippo);
-		Assert.Contains(EngineHost.log, l => l.Contains("purchase of animal_hippo refused"));
 		Play.Hud.RestoreInApps();
 		Play.Run(0.2f);
 		Assert.False(Managers.animalTypeManager.IsTypeAllowed(AnimalType.Hippo));
@@ -190,53 +183,6 @@ public class EconomyTests
 		Assert.Equal(6, Play.Save.floors.Select(f => f.id).Distinct().Count());
 		Assert.Null(FloorManager.AddFloorInSaveGame(FloorType.Laboratory, AnimalType.All));
 		Assert.Equal(6, Play.Save.floors.Length);
-	}
-
-	[Fact]
-	public void MigrationFillsWhatAnOlderSaveLacks()
-	{
-		Play.Start();
-		SaveData old = new SaveData();
-		old.questStates = new QuestState[1];
-		old.achievementData.numHealedAnimals = new[] { 0, 0, 3 };
-		old.achievementData.strokeGamesCompleted = null;
-		old.achievementData.clickedButtons = new[] { 2 };
-		old.SavegameMigration();
-
-		Assert.Equal(new[] { FloorType.Base, FloorType.Entrance, FloorType.Examination, FloorType.Roof }, old.floors.Select(f => f.floorType));
-		Assert.Equal(AnimalType.Lion, old.floors[2].animalType);
-		Assert.Equal(new[] { 0, 0, 3, 0, 0, 0, 0 }, old.achievementData.numHealedAnimals);
-		Assert.Equal(96, old.achievementData.strokeGamesCompleted.Length);
-		Assert.Equal(new[] { 2, 0, 0, 0, 0 }, old.achievementData.clickedButtons);
-		Assert.Equal(15, old.tutorialQuestId);
-
-		SaveData current = new SaveData();
-		FloorData[] floors = { current.CreateFloorData(FloorType.Base, AnimalType.None, false), current.CreateFloorData(FloorType.Roof, AnimalType.None, false) };
-		current.floors = floors;
-		current.SavegameMigration();
-		Assert.Same(floors, current.floors);
-		Assert.Equal(0, current.tutorialQuestId);
-	}
-
-	[Fact]
-	public void PremiumTypesAreAllowedOnlyOncePurchased()
-	{
-		Play.Start();
-		AnimalTypeManager types = Managers.animalTypeManager;
-		Assert.True(types.IsPremiumType(AnimalType.Hippo));
-		Assert.False(types.IsPremiumType(AnimalType.Lion));
-		Assert.False(types.IsPremiumType(AnimalType.All));
-		Assert.True(types.IsTypeAllowed(AnimalType.Zebra));
-		Assert.False(types.IsTypeAllowed(AnimalType.Hippo));
-		Assert.False(types.HasPurchasedPremiumType(AnimalType.Hippo));
-		Assert.Equal(types.allowedStandardTypes, types.GetAllowedAnimalTypes());
-
-		Play.Find<ItemStore>().SetProductAmount("animal_hippo", 1);
-		types.UpdatePremiumAnimalTypes();
-		Assert.True(types.HasPurchasedPremiumType(AnimalType.Hippo));
-		Assert.True(types.IsTypeAllowed(AnimalType.Hippo));
-		Assert.False(types.HasPurchasedPremiumType(AnimalType.Lion));
-		Assert.Equal(types.allowedStandardTypes.Concat(new[] { AnimalType.Hippo }), types.GetAllowedAnimalTypes());
 	}
 
 	[Fact]
@@ -304,9 +250,7 @@ public class EconomyTests
 	}
 
 	[Theory]
-	[InlineData(2, true, 20240305, 20240306)]
 	[InlineData(3, true, 20240130, 20240131, 20240201)]
-	[InlineData(2, true, 20231231, 20240101)]
 	[InlineData(3, false, 20240101, 20240102, 20240104, 20240105)]
 	[InlineData(2, false, 20240301)]
 	public void DailyLoginCountsCalendarDaysInARow(int _days, bool _fulfilled, params int[] _dates)

@@ -187,7 +187,6 @@ public class RoomTests
 		Assert.Equal(new object[] { "diagnosis_bonefracture", "diagnosis_healthy" }, Play.Sent("ShowClipBoard").Last());
 	}
 
-	/// <summary>Sends the waiting patient to the examination door and enters the room by its button.</summary>
 	/// <summary>The HUD drops an item at a screen point (its y runs from the top) and reads the result.</summary>
 	static bool Drop(Vector2 _screen)
 	{

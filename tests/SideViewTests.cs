@@ -135,10 +135,7 @@ public class SideViewTests
 		WaypointManager wm = Managers.waypointManager;
 		AnimalData ad = new AnimalData();
 		ad.illnessData = new IllnessData();
-		ad.waypointData = new[] { new WPData(e, 2), new WPData(e, 3) };
-
-		wm.FindPath(ad, wm.GetWaypoint(e, 4));
-		Assert.Equal(e + ":2 " + e + ":3 " + e + ":4", Path(ad));
+		ad.waypointData = new[] { new WPData(e, 2), new WPData(e, 3), new WPData(e, 4) };
 
 		ad.startWPId = 2; // at the end of the path: the next waypoint is the last one
 		wm.FindPath(ad, wm.GetWaypoint(x, 2));

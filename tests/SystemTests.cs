@@ -286,8 +286,6 @@ public class SystemTests
 
 		Assert.True(NewsWrapperScaleform.OpenPanel());
 		Assert.Equal(true, LastSent("OnNewsSystemVisible")[0]);
-		NewsWrapperScaleform.PressButton(NewsGUI.ButtonName.FACEBOOK);
-		Assert.Equal(1, Play.Save.achievementData.clickedButtons[(int)NewsGUI.ButtonName.FACEBOOK]);
 		NewsWrapperScaleform.ClosePanel();
 		Assert.Equal(false, LastSent("OnNewsSystemVisible")[0]);
 

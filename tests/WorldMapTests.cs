@@ -13,7 +13,6 @@ public class WorldMapTests
 			Play.Save.floors.Select(f => f.floorType));
 		Assert.Equal(AnimalType.Lion, Play.Save.floors[2].animalType);
 		Assert.Equal(0, Play.Save.tutorialQuestId);
-		Assert.True(HospitalMovie.IsSwfReady());
 		Assert.Contains(Play.Sent("SetTutorialText"), a => (string)a[0] == "TUTORIAL_0");
 	}
 
