@@ -443,6 +443,9 @@ public static class Scenes
 
 			Add<ParticleSystem>("coins money", floor, 9, 1, 0).gameObject.AddComponent<CoinParticle>().prefab = coinMoney;
 			Add<ParticleSystem>("coins xp", floor, 9.5f, 1, 0).gameObject.AddComponent<CoinParticle>().prefab = coinXp;
+			// The ground the coins land on: its top at floor level, thin in depth so that it lies inside
+			// the patients' and coins' colliders and a tap reaches them first.
+			Box(Obj("coin ground", floor, 9.25f, -0.05f, 0)).size = new Vector3(2, 0.1f, 0.2f);
 			return;
 		}
 

@@ -23,7 +23,8 @@ namespace UnityEngine
         public void Stop() { playing = false; }
         public void Emit(int count) { for (int i = 0; i < count; i++) emitted.Add(Time.frameCount); }
 
-        public int safeCollisionEventSize { get { return 1; } }
+        // One event while OnParticleCollision is being sent, none otherwise.
+        public int safeCollisionEventSize { get { return current != null ? 1 : 0; } }
 
         // Filled only while OnParticleCollision is being sent for `other`.
         public int GetCollisionEvents(GameObject other, CollisionEvent[] events)
@@ -33,24 +34,17 @@ namespace UnityEngine
             return 1;
         }
 
-        // Each particle emitted in an earlier frame reports one collision below the system.
+        // Each particle emitted in an earlier frame falls straight down from the system; one that lands
+        // on a collider reports that collision, one that hits nothing is gone.
         void Update()
         {
             int n = emitted.RemoveAll(f => f < Time.frameCount);
             for (int i = 0; i < n && this != null && gameObject.activeInHierarchy; i++)
             {
                 RaycastHit hit;
-                Vector3 pos = transform.position;
-                if (Physics.Raycast(pos, Vector3.down, out hit))
-                {
-                    current = hit.collider.gameObject;
-                    currentEvent = new CollisionEvent { intersection = hit.point, normal = hit.normal, collider = hit.collider };
-                }
-                else
-                {
-                    current = gameObject;
-                    currentEvent = new CollisionEvent { intersection = pos, normal = Vector3.up };
-                }
+                if (!Physics.Raycast(transform.position, Vector3.down, out hit)) continue;
+                current = hit.collider.gameObject;
+                currentEvent = new CollisionEvent { intersection = hit.point, normal = hit.normal, collider = hit.collider };
                 try { gameObject.SendMessage("OnParticleCollision", current, SendMessageOptions.DontRequireReceiver); }
                 finally { current = null; }
             }
