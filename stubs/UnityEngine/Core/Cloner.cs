@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original, bool place, Vector3 pos, Quaternion rot)
         {
-            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (Object.IsNull(original)) throw new ArgumentException("Instantiate: no original to copy");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             Component oc = original as Component;
             GameObject src = original as GameObject ?? (oc != null ? oc.go : null);

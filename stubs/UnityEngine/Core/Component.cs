@@ -62,7 +62,7 @@ namespace UnityEngine
             IEnumerator routine = null;
             try { if (m != null) routine = m.Invoke(this, Engine.Args(m, value)) as IEnumerator; }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
-            if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            if (routine == null) { Debug.LogError("StartCoroutine: no routine named " + methodName + " on " + name); return null; }
             return Coroutine.Start(this, routine, methodName);
         }
 

@@ -29,10 +29,10 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
         {
-            if (routine == null) { Debug.LogError("Coroutine couldn't be started: routine is null."); return null; }
+            if (routine == null) { Debug.LogError("StartCoroutine: no routine given"); return null; }
             if (owner.destroyed || owner.go == null || owner.go.isAsset || !owner.go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + owner.name + " is not active, the routine does not run");
                 return null;
             }
             var co = new Coroutine { owner = owner, routine = routine, method = method };

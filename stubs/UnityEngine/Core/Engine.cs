@@ -104,7 +104,7 @@ namespace UnityEngine
                     if (!c.destroyed && Call(c, name, value, value != null)) found = true;
             }
             if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
+                Debug.LogError("SendMessage: nothing on " + go.name + " takes " + name);
         }
 
         // ---- components and activation ----
@@ -212,7 +212,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (Object.IsNull(obj)) return;
-            if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
+            if (obj is Transform) { Debug.LogError("Destroy: a Transform goes only with its GameObject (" + obj.name + ")"); return; }
             GameObject go = obj as GameObject;
             Component comp = obj as Component;
             if (go != null)
@@ -262,7 +262,7 @@ namespace UnityEngine
             Action build;
             if (name == null || !scenes.TryGetValue(name, out build))
             {
-                Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("LoadLevel: no scene registered as '" + name + "'");
                 return;
             }
             if (!additive)

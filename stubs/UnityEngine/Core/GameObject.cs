@@ -10,7 +10,7 @@ namespace UnityEngine
         internal bool activeFlag = true, isAsset, dontDestroy, dying;
         readonly Transform tr;
 
-        public GameObject() : this("New Game Object") { }
+        public GameObject() : this("object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -23,7 +23,7 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
+        public string tag { get; set; } = "";
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public bool activeSelf { get { return activeFlag; } }
@@ -53,8 +53,7 @@ namespace UnityEngine
         {
             Component added = Engine.Attach(this, (Component)Activator.CreateInstance(type, true));
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             return added;
         }
 

@@ -3,8 +3,9 @@ using System;
 
 namespace UnityEngine
 {
+    // The stand-in shows no hierarchy, so hiding only adds to not saving.
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+    public enum HideFlags { DontSave = 1, HideAndDontSave = 3 }
 
     public class Object
     {
@@ -25,7 +26,7 @@ namespace UnityEngine
         public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return this == (other as Object); }
-        public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
+        public override string ToString() { return destroyed ? "(destroyed " + GetType().Name + ")" : GetType().Name + " " + name; }
 
         internal static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
         public static implicit operator bool(Object o) { return !IsNull(o); }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
+    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -86,7 +86,7 @@ namespace UnityEngine
                 Transform p = IsNull(value) ? null : value;
                 if (ReferenceEquals(p, parentT)) return;
                 for (Transform t = p; t != null; t = t.parentT)
-                    if (ReferenceEquals(t, this)) { Debug.LogError("Cannot make " + name + " a child of itself."); return; }
+                    if (ReferenceEquals(t, this)) { Debug.LogError("Transform.parent: " + name + " would be under itself, left where it is"); return; }
                 Vector3 wp = position, ws = lossyScale;
                 Quaternion wr = rotation;
                 SetParentRaw(p);

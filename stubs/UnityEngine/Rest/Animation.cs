@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever, Clamp = Once }
 
     public class AnimationClip : Object
     {
@@ -87,9 +87,7 @@ namespace UnityEngine
         AnimationState Find(string name)
         {
             AnimationState s = this[name];
-            if (s == null)
-                Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!\n"
-                    + "Please attach an animation clip with the name '" + name + "' or call this function only for existing animations.");
+            if (s == null) Debug.LogWarning("Animation: " + gameObject.name + " has no clip named " + name);
             return s;
         }
 

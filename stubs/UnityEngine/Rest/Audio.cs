@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine: AudioSource and AudioClip; plays are only logged.
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
     public class AudioClip : Object
     {

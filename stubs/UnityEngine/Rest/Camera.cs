@@ -8,7 +8,7 @@ namespace UnityEngine
         float[] cullDistances = new float[32];
 
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        public float nearClipPlane { get; set; } = 0.1f;
         public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;

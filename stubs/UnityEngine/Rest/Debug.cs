@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         static void Write(string prefix, object message)
         {
-            string line = prefix + (message == null ? "Null" : message.ToString());
+            string line = prefix + (message == null ? "(null)" : message.ToString());
             Console.Out.WriteLine(line);
             EngineHost.log.Add(line);
         }

@@ -13,7 +13,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+            return string.Format(CultureInfo.InvariantCulture, "[{0:0.00}, {1:0.00} size {2:0.00} x {3:0.00}]", x, y, width, height);
         }
     }
 
@@ -30,7 +30,7 @@ namespace UnityEngine
         public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
         public void SetMinMax(Vector3 a, Vector3 b) { extents = (b - a) * 0.5f; center = a + extents; }
 
-        public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+        public override string ToString() { return "box at " + center + " half size " + extents; }
     }
 
     public struct Ray
@@ -40,7 +40,7 @@ namespace UnityEngine
         public Vector3 origin { get { return o; } set { o = value; } }
         public Vector3 direction { get { return d; } set { d = value.normalized; } }
         public Vector3 GetPoint(float distance) { return o + d * distance; }
-        public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
+        public override string ToString() { return "ray from " + o + " towards " + d; }
     }
 
     public struct RaycastHit
@@ -64,7 +64,7 @@ namespace UnityEngine
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color && this == (Color)o; }
-        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "color {0:0.00} {1:0.00} {2:0.00} alpha {3:0.00}", r, g, b, a); }
     }
 }

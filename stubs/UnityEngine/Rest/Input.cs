@@ -3,11 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode
-    {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323
-    }
+    public enum KeyCode { None, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0 }
 
     public static class Input
     {
@@ -32,15 +28,13 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode k) { return k == KeyCode.Mouse0 ? up : keysUp.Contains(k); }
     }
 
-    public enum ScreenOrientation
-    {
-        Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3
-    }
+    // Landscape is another name for LandscapeLeft.
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
+        public const int NeverSleep = int.MaxValue;
+        public const int SystemSetting = 0;
     }
 
     public static class Screen

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static void ResetNames()
         {
             Array.Clear(names, 0, names.Length);
-            names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
         }
 
         public int value { get; set; }

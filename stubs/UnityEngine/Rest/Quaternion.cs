@@ -28,19 +28,21 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
+        // Equal when they turn alike: less than a tenth of a degree apart.
+        public static bool operator ==(Quaternion a, Quaternion b) { return Angle(a, b) == 0f; }
         public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
         public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
+        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.000}, {1:0.000}, {2:0.000}, {3:0.000})", x, y, z, w); }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
+        // In degrees; rotations less than a tenth of a degree apart count as the same (rounding).
         public static float Angle(Quaternion a, Quaternion b)
         {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
+            float deg = (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
+            return deg < 0.1f ? 0f : deg;
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -67,7 +69,7 @@ namespace UnityEngine
                 float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
                 float m20 = 2 * (x * z - w * y), m22 = 1 - 2 * (x * x + y * y);
                 double ex = Math.Asin(Math.Max(-1f, Math.Min(1f, -m12))), ey, ez;
-                if (Math.Abs(m12) < 0.99999f) { ey = Math.Atan2(m02, m22); ez = Math.Atan2(m10, m11); }
+                if (Math.Abs(m12) < 0.9999f) { ey = Math.Atan2(m02, m22); ez = Math.Atan2(m10, m11); }
                 else { ey = Math.Atan2(-m20, m00); ez = 0; }
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
@@ -139,7 +141,7 @@ namespace UnityEngine
             t = Mathf.Clamp01(t);
             float d = Dot(a, b);
             if (d < 0) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-            if (d > 0.9995f) return Lerp(a, b, t);
+            if (d > 0.999f) return Lerp(a, b, t);
             double th = Math.Acos(d), s = Math.Sin(th);
             float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
             return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));

@@ -67,12 +67,12 @@ namespace UnityEngine
         {
             get
             {
-                if (mats.Length == 0) mats = new Material[] { new Material((Shader)null) { name = "Default-Diffuse" } };
+                if (mats.Length == 0) mats = new Material[] { new Material((Shader)null) };
                 if (!instanced)
                 {
                     var copies = new Material[mats.Length];
                     for (int i = 0; i < mats.Length; i++)
-                        if (mats[i] != null) copies[i] = new Material(mats[i]) { name = mats[i].name + " (Instance)" };
+                        if (mats[i] != null) copies[i] = new Material(mats[i]);
                     mats = copies;
                     instanced = true;
                 }
