@@ -1,7 +1,7 @@
 // Stands in for the Scaleform plug-in's ScaleformMovie, the Flash overlay (HUD and popups). The SWF
 // is missing, so its start is played here: a few frames after the movie is made it registers itself
 // (OnRegisterSWFCallback) and calls the game's SetArrayReferences with new arrays, as the movie
-// would. What the game sends to Flash is kept in sentToFlash; the host sets uiHit. The game reaches
+// would. What the game sends to Flash is kept in sentToFlash. The game reaches
 // ScaleformMovie without a using, so it is in the global namespace; Value is in Scaleform.
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,15 +14,11 @@ public class ScaleformMovie {
 
 	public long MovieID { get; private set; }
 	public Value movie;
-	public string swfName;
 	/// <summary>Every SendToFlash call: method name and arguments, in order.</summary>
 	public List<KeyValuePair<string, object[]>> sentToFlash = new List<KeyValuePair<string, object[]>>();
-	/// <summary>Set by the host while the pointer is over the HUD.</summary>
-	public bool uiHit;
 	private ScaleformStart start;
 
 	public ScaleformMovie(string _swfName) {
-		swfName = _swfName;
 		MovieID = nextMovieId++;
 		GameObject go = new GameObject("scaleform start " + _swfName);
 		go.hideFlags = HideFlags.HideAndDontSave;
@@ -35,19 +31,18 @@ public class ScaleformMovie {
 	}
 
 	public Value CreateObject(string _className) {
-		Value value = new Value();
-		value.SetValueType(Value.ValueType.VT_Object);
-		value.className = _className;
-		value.movieId = MovieID;
-		return value;
+		return new Value();
 	}
 
 	public void SendToFlash(string _method, params object[] _args) {
 		sentToFlash.Add(new KeyValuePair<string, object[]>(_method, _args));
 	}
 
+	/// <summary>
+	/// The HUD is not drawn, so the pointer is never over it.
+	/// </summary>
 	public bool GetUiHit() {
-		return uiHit;
+		return false;
 	}
 
 	public void Destroy() {
@@ -70,10 +65,7 @@ public class ScaleformMovie {
 		if(method == null) return;
 		object[] args = new object[method.GetParameters().Length];
 		for(int i = 0; i < args.Length; i++) {
-			Value array = new Value();
-			array.SetValueType(Value.ValueType.VT_Array);
-			array.movieId = MovieID;
-			args[i] = array;
+			args[i] = new Value();
 		}
 		method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
 	}

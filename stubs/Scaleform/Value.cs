@@ -4,11 +4,8 @@ using System.Collections.Generic;
 
 namespace Scaleform {
 	public class Value {
-		public enum ValueType { VT_Undefined, VT_Number, VT_Object, VT_Array }
+		public enum ValueType { VT_Array }
 
-		public ValueType type = ValueType.VT_Undefined;
-		public string className;
-		public long movieId;
 		public double number;
 		private List<Value> elements = new List<Value>();
 		private Dictionary<string, object> members = new Dictionary<string, object>();
@@ -17,13 +14,13 @@ namespace Scaleform {
 		}
 
 		public Value(double _number, long _movieId) {
-			type = ValueType.VT_Number;
 			number = _number;
-			movieId = _movieId;
 		}
 
+		/// <summary>
+		/// Every value here can hold members and elements alike, so the type is not kept.
+		/// </summary>
 		public void SetValueType(ValueType _type) {
-			type = _type;
 		}
 
 		public void SetMember(string _name, object _value) {
@@ -40,7 +37,6 @@ namespace Scaleform {
 		/// Setting past the end grows the array; the gap holds null.
 		/// </summary>
 		public void SetElement(uint _index, Value _value) {
-			type = ValueType.VT_Array;
 			while(elements.Count <= _index) elements.Add(null);
 			elements[(int)_index] = _value;
 		}
@@ -50,7 +46,6 @@ namespace Scaleform {
 		}
 
 		public void SetArraySize(uint _size) {
-			type = ValueType.VT_Array;
 			while(elements.Count < _size) elements.Add(null);
 			if(elements.Count > _size) elements.RemoveRange((int)_size, elements.Count - (int)_size);
 		}

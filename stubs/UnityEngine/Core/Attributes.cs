@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: script attributes and SendMessageOptions.
+// Part of the stand-in for the Unity engine: script attributes.
 using System;
 
 namespace UnityEngine
@@ -16,6 +16,4 @@ namespace UnityEngine
         internal readonly Type type;
         public RequireComponent(Type type) { this.type = type; }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

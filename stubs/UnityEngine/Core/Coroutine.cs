@@ -19,7 +19,6 @@ namespace UnityEngine
 
         MonoBehaviour owner;
         IEnumerator routine;
-        string method;
         bool done, timed;
         double resumeAt;
         Coroutine waitFor;
@@ -27,7 +26,7 @@ namespace UnityEngine
 
         Coroutine() { }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: no routine given"); return null; }
             if (owner.destroyed || owner.go == null || owner.go.isAsset || !owner.go.activeInHierarchy)
@@ -35,17 +34,17 @@ namespace UnityEngine
                 Debug.LogError("StartCoroutine: " + owner.name + " is not active, the routine does not run");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, method = method };
+            var co = new Coroutine { owner = owner, routine = routine };
             running.Add(co);
             co.Step();
             return co;
         }
 
-        // Stops the owner's coroutines: all of them (name null) or those started by that method name.
-        internal static void Stop(MonoBehaviour owner, string name)
+        // Stops all of the owner's coroutines.
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine co in running.ToArray())
-                if (ReferenceEquals(co.owner, owner) && (name == null || co.method == name)) { co.done = true; running.Remove(co); }
+                if (ReferenceEquals(co.owner, owner)) { co.done = true; running.Remove(co); }
         }
 
         // Runs until the next yield and records what to wait for.
@@ -62,7 +61,7 @@ namespace UnityEngine
                 if (done) return;
                 if (!more) { Finish(); return; }
                 object y = routine.Current;
-                if (y is IEnumerator) y = Start(owner, (IEnumerator)y, null);
+                if (y is IEnumerator) y = Start(owner, (IEnumerator)y);
                 Coroutine c = y as Coroutine;
                 if (c != null)
                 {

@@ -15,11 +15,10 @@ namespace UnityEngine
         internal static readonly List<Component> deferredList = new List<Component>();
         internal static readonly List<Component> pendingStart = new List<Component>();
         internal static readonly List<PendingDestroy> pendingDestroy = new List<PendingDestroy>();
-        internal static readonly List<KeyValuePair<string, bool>> pendingLoads = new List<KeyValuePair<string, bool>>();
+        internal static readonly List<string> pendingLoads = new List<string>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<KeyValuePair<string, Object>> resources = new List<KeyValuePair<string, Object>>();
         internal static int assetDepth, deferDepth;
-        internal static string loadedLevelName = "";
 
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> cache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
 
@@ -90,20 +89,14 @@ namespace UnityEngine
                 if (c.live && c.started && !c.destroyed && Methods(c.GetType(), name).Length > 0) Call(c, name);
         }
 
-        // mode 0: this object, 1: and its children, 2: and its parents.
-        internal static void Send(GameObject go, string name, object value, SendMessageOptions options, int mode)
+        // Calls the method on each component of the object; with requireReceiver, none having it is an error.
+        internal static void Send(GameObject go, string name, object value, bool requireReceiver)
         {
-            var targets = new List<GameObject>();
-            if (mode == 1) Collect(go, targets);
-            else for (Transform t = go.transform; t != null; t = mode == 2 ? t.parentT : null) targets.Add(t.go);
             bool found = false;
-            foreach (GameObject g in targets)
-            {
-                if (g.destroyed || g.isAsset || !g.activeInHierarchy) continue;
-                foreach (Component c in g.comps.ToArray())
+            if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
+                foreach (Component c in go.comps.ToArray())
                     if (!c.destroyed && Call(c, name, value, value != null)) found = true;
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
+            if (!found && requireReceiver)
                 Debug.LogError("SendMessage: nothing on " + go.name + " takes " + name);
         }
 
@@ -153,7 +146,7 @@ namespace UnityEngine
             if (go.isAsset) return;
             foreach (Component c in go.comps.ToArray()) Sync(c);
             if (!go.activeInHierarchy)
-                foreach (Component c in go.comps.ToArray()) if (c is MonoBehaviour) Coroutine.Stop((MonoBehaviour)c, null);
+                foreach (Component c in go.comps.ToArray()) if (c is MonoBehaviour) Coroutine.Stop((MonoBehaviour)c);
             foreach (Transform ch in go.transform.children.ToArray()) SyncTree(ch.go);
         }
 
@@ -172,12 +165,12 @@ namespace UnityEngine
             foreach (Transform ch in go.transform.children) Collect(ch.go, into);
         }
 
-        // mode 0: this object, 1: and its children (depth first), 2: and its parents.
-        internal static List<Component> Gather(GameObject go, Type type, int mode, bool includeInactive)
+        // The object alone, or with its children (depth first).
+        internal static List<Component> Gather(GameObject go, Type type, bool children, bool includeInactive)
         {
             var gos = new List<GameObject>();
-            if (mode == 1) Collect(go, gos);
-            else for (Transform t = go.transform; t != null; t = mode == 2 ? t.parentT : null) gos.Add(t.go);
+            if (children) Collect(go, gos);
+            else gos.Add(go);
             var l = new List<Component>();
             foreach (GameObject g in gos)
                 if (includeInactive || g.activeInHierarchy)
@@ -240,7 +233,7 @@ namespace UnityEngine
             if (c.live) { c.live = false; Call(c, "OnDisable"); }
             if (c.awoken) Call(c, "OnDestroy");
             c.destroyed = true;
-            if (c is MonoBehaviour) Coroutine.Stop((MonoBehaviour)c, null);
+            if (c is MonoBehaviour) Coroutine.Stop((MonoBehaviour)c);
             if (!(c is Transform)) c.go.comps.Remove(c);
         }
 
@@ -268,9 +261,8 @@ namespace UnityEngine
             if (!additive)
             {
                 foreach (GameObject g in objects.ToArray())
-                    if (!g.isAsset && !g.destroyed && g.transform.parentT == null && !g.dontDestroy && (g.hideFlags & HideFlags.DontSave) == 0)
+                    if (!g.isAsset && !g.destroyed && g.transform.parentT == null && (g.hideFlags & HideFlags.DontSave) == 0)
                         DestroyNow(g);
-                loadedLevelName = name;
             }
             deferDepth++;
             try { build(); }
@@ -282,7 +274,7 @@ namespace UnityEngine
         {
             var loads = pendingLoads.ToArray();
             pendingLoads.Clear();
-            foreach (var l in loads) Load(l.Key, l.Value);
+            foreach (string l in loads) Load(l, true);
         }
     }
 }

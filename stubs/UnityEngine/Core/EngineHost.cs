@@ -38,11 +38,8 @@ namespace UnityEngine
             Engine.scenes.Clear();
             Engine.resources.Clear();
             Engine.assetDepth = Engine.deferDepth = 0;
-            Engine.loadedLevelName = "";
             Coroutine.running.Clear();
             Time.Reset();
-            Application.targetFrameRate = -1;
-            QualitySettings.level = 0;
             quitRequested = false;
             ResetRest();
         }

@@ -23,13 +23,11 @@ namespace UnityEngine
         // DontSave objects survive level loads and are not found by FindObjectsOfType.
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return this == (other as Object); }
         public override string ToString() { return destroyed ? "(destroyed " + GetType().Name + ")" : GetType().Name + " " + name; }
 
         internal static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public static bool operator ==(Object a, Object b)
         {
             bool an = IsNull(a), bn = IsNull(b);
@@ -39,20 +37,12 @@ namespace UnityEngine
 
         internal Object Shallow() { Object o = (Object)MemberwiseClone(); o.id = ++nextId; o.destroyed = false; return o; }
 
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, false, default(Vector3), default(Quaternion)); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, false, default(Vector3), default(Quaternion)); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.pendingDestroy.Add(new Engine.PendingDestroy { obj = obj, due = Time.time + t }); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target is Component ? ((Component)target).go : null);
-            if (go != null) go.dontDestroy = true;
-        }
 
         public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

@@ -4,42 +4,40 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever, Clamp = Once }
+    // No clip here loops: each plays once.
+    public enum WrapMode { Default }
 
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
     }
 
     public class AnimationState
     {
         float t, lastSync, spd = 1f;
         bool on;
-        internal AnimationState(AnimationClip clip, string name, WrapMode wrap) { this.clip = clip; this.name = name; wrapMode = wrap; }
+        internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
 
-        public AnimationClip clip { get; private set; }
-        public string name { get; set; }
-        public WrapMode wrapMode { get; set; }
-        public float weight { get; set; }
+        internal AnimationClip clip { get; private set; }
+        public string name { get; private set; }
+        public WrapMode wrapMode { get { return WrapMode.Default; } }
+        public float weight { get; internal set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
 
-        bool Loops { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; } }
-
-        // Brings time up to Time.time; a clip that does not loop stops once its length has run.
+        // Brings time up to Time.time; the clip stops once its length has run.
         void Sync()
         {
             float now = Time.time;
             if (on && now > lastSync)
             {
                 t += (now - lastSync) * spd;
-                if (!Loops && spd > 0 && t >= length) { on = false; t = 0; weight = 0; }
+                if (spd > 0 && t >= length) { on = false; t = 0; weight = 0; }
             }
             lastSync = now;
         }
 
-        public bool enabled { get { Sync(); return on; } set { Sync(); on = value; } }
-        public float time { get { Sync(); return t; } set { Sync(); t = value; } }
+        internal bool enabled { get { Sync(); return on; } set { Sync(); on = value; } }
+        public float time { get { Sync(); return t; } internal set { Sync(); t = value; } }
         public float speed { get { return spd; } set { Sync(); spd = value; } }
         public float normalizedTime
         {
@@ -51,38 +49,25 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> states = new List<AnimationState>();
-        AnimationClip defaultClip;
-        WrapMode wrap;
 
-        public bool playAutomatically { get; set; } = true;
-
-        public AnimationClip clip
-        {
-            get { return defaultClip; }
-            set { defaultClip = value; if (value != null && this[value.name] == null) AddClip(value, value.name); }
-        }
-
-        public WrapMode wrapMode
-        {
-            get { return wrap; }
-            set { wrap = value; foreach (AnimationState s in states) s.wrapMode = value; }
-        }
+        // The clip that Play() and the start play.
+        public AnimationClip clip { get; set; }
 
         public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
-        public bool isPlaying { get { return states.Exists(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState(clip, newName, clip.wrapMode != WrapMode.Default ? clip.wrapMode : wrap));
+            states.Add(new AnimationState(clip, newName));
         }
 
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 
-        void Start() { if (playAutomatically && defaultClip != null) Play(); }
+        // The default clip starts by itself.
+        void Start() { if (clip != null) Play(); }
 
         AnimationState Find(string name)
         {
@@ -103,13 +88,13 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Play() { return defaultClip != null && Begin(defaultClip.name); }
+        public bool Play() { return clip != null && Begin(clip.name); }
         public bool Play(string animation) { return Begin(animation); }
 
         // Fades are instant in the stand-in.
-        public void CrossFade(string animation, float fadeLength = 0.3f) { Begin(animation); }
+        public void CrossFade(string animation, float fadeLength) { Begin(animation); }
 
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
+        public void Blend(string animation, float targetWeight, float fadeLength)
         {
             AnimationState s = Find(animation);
             if (s == null) return;
@@ -118,10 +103,5 @@ namespace UnityEngine
         }
 
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; s.weight = 0; } }
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null) { s.enabled = false; s.time = 0; s.weight = 0; }
-        }
     }
 }

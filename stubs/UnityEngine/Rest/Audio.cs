@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine: AudioSource and AudioClip; plays are only logged.
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Linear }
 
     public class AudioClip : Object
     {
@@ -17,9 +17,10 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public AudioRolloffMode rolloffMode { get; set; }
+        // Sounds are not placed in space, so the distance settings are not kept.
+        public float minDistance { set { } }
+        public float maxDistance { set { } }
+        public AudioRolloffMode rolloffMode { set { } }
 
         // Playing until stopped, paused or disabled; a clip that does not loop also ends after its length.
         public bool isPlaying
@@ -38,12 +39,7 @@ namespace UnityEngine
         public void Pause() { if (playing) paused = true; }
         public void Stop() { playing = paused = false; }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip != null) Debug.Log("play " + clip.name);
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
         {
             if (clip != null) Debug.Log("play " + clip.name);
         }

@@ -7,14 +7,8 @@ namespace UnityEngine
     {
         float[] cullDistances = new float[32];
 
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.1f;
-        public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        // Every camera sees 60 degrees from top to bottom; rays start 0.1 in front of it.
+        const float fieldOfView = 60f, nearClipPlane = 0.1f;
 
         // Like Unity, reading gives a copy; assign the array back to change it.
         public float[] layerCullDistances
@@ -34,11 +28,11 @@ namespace UnityEngine
             }
         }
 
-        // Half the view size at distance 1 (perspective) or in world units (orthographic).
+        // Half the view size at that distance.
         Vector2 HalfSize(float dist)
         {
-            float h = orthographic ? orthographicSize : dist * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            return new Vector2(h * aspect, h);
+            float h = dist * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector2(h * Screen.width / Screen.height, h);
         }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -61,12 +55,11 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
-        // Starts on the near plane; perspective rays leave from the camera position.
+        // Starts on the near plane and leaves from the camera position.
         public Ray ScreenPointToRay(Vector3 s)
         {
             Vector3 start = ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, nearClipPlane));
-            Vector3 dir = orthographic ? transform.rotation * Vector3.forward : start - transform.position;
-            return new Ray(start, dir);
+            return new Ray(start, start - transform.position);
         }
     }
 }

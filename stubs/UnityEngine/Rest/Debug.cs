@@ -13,23 +13,13 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("LOG: ", message); }
-        public static void Log(object message, Object context) { Write("LOG: ", message); }
         public static void LogWarning(object message) { Write("WARNING: ", message); }
-        public static void LogWarning(object message, Object context) { Write("WARNING: ", message); }
         public static void LogError(object message) { Write("ERROR: ", message); }
-        public static void LogError(object message, Object context) { Write("ERROR: ", message); }
         public static void LogException(Exception e) { Write("ERROR: ", e.GetType().FullName + ": " + e.Message); }
-        public static void LogException(Exception e, Object context) { LogException(e); }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
+        // Nothing is drawn.
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
-    public class UnityException : System.Exception
-    {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
-    }
+    public class UnityException : System.Exception { }
 }

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: host surface for input, screen, layers, GUI and the log.
+// Part of the stand-in for the Unity engine: host surface for input, layers, GUI and the log.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,9 +25,7 @@ namespace UnityEngine
         }
 
         public static void KeyDown(KeyCode key) { if (Input.keys.Add(key)) Input.keysDown.Add(key); }
-        public static void KeyUp(KeyCode key) { if (Input.keys.Remove(key)) Input.keysUp.Add(key); }
-
-        public static void SetScreenSize(int w, int h) { Screen.w = w; Screen.h = h; }
+        public static void KeyUp(KeyCode key) { Input.keys.Remove(key); }
 
         public static void DefineLayer(int layer, string name) { LayerMask.names[layer] = name; }
 
@@ -35,7 +33,6 @@ namespace UnityEngine
         {
             Input.down = Input.up = false;
             Input.keysDown.Clear();
-            Input.keysUp.Clear();
         }
 
         internal static void BeginGuiRest() { guiDrawn.Clear(); }
@@ -43,9 +40,7 @@ namespace UnityEngine
         internal static void ResetRest()
         {
             Input.Clear();
-            Screen.w = 1024; Screen.h = 768;
             Screen.orientation = ScreenOrientation.LandscapeLeft;
-            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             LayerMask.ResetNames();
             GUI.skin = null;
             GUI.color = Color.white;

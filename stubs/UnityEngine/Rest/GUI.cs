@@ -3,11 +3,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public class GUIStyle
-    {
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { }
-    }
+    public class GUIStyle { }
 
     public class GUISkin : Object { }
 
@@ -23,16 +19,13 @@ namespace UnityEngine
 
         public static void Box(Rect r, string text) { Draw("Box", text); }
         public static void Label(Rect r, string text) { Draw("Label", text); }
-        public static void Label(Rect r, string text, GUIStyle style) { Draw("Label", text); }
         public static void DrawTexture(Rect r, Texture image) { Draw("DrawTexture", Name(image)); }
 
         // True when the pointer went up inside the rect this frame.
         static bool Clicked(Rect r) { return Input.up && r.Contains(ToGui(Input.upPos)); }
 
         public static bool Button(Rect r, string text) { Draw("Button", text); return Clicked(r); }
-        public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, text); }
-        public static bool Button(Rect r, Texture image) { Draw("Button", Name(image)); return Clicked(r); }
-        public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, image); }
+        public static bool Button(Rect r, Texture image, GUIStyle style) { Draw("Button", Name(image)); return Clicked(r); }
 
         // The value under the pointer while it is held inside the rect, else the value given.
         public static float HorizontalSlider(Rect r, float value, float min, float max)

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0 }
+    public enum KeyCode { Escape, UpArrow, DownArrow }
 
     public static class Input
     {
         internal static Vector2 pointer, upPos;
         internal static bool held, down, up;
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         internal static void Clear()
         {
             pointer = upPos = Vector2.zero;
             held = down = up = false;
-            keys.Clear(); keysDown.Clear(); keysUp.Clear();
+            keys.Clear(); keysDown.Clear();
         }
 
         public static Vector3 mousePosition { get { return pointer; } }
@@ -23,26 +23,18 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-        public static bool GetKey(KeyCode k) { return k == KeyCode.Mouse0 ? held : keys.Contains(k); }
-        public static bool GetKeyDown(KeyCode k) { return k == KeyCode.Mouse0 ? down : keysDown.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return k == KeyCode.Mouse0 ? up : keysUp.Contains(k); }
+        public static bool GetKey(KeyCode k) { return keys.Contains(k); }
+        public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
     }
 
     // Landscape is another name for LandscapeLeft.
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+    public enum ScreenOrientation { LandscapeLeft, LandscapeRight, Landscape = LandscapeLeft }
 
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = int.MaxValue;
-        public const int SystemSetting = 0;
-    }
-
+    // A fixed landscape screen of 1024 x 768 pixels.
     public static class Screen
     {
-        internal static int w = 1024, h = 768;
-        public static int width { get { return w; } }
-        public static int height { get { return h; } }
+        public static int width { get { return 1024; } }
+        public static int height { get { return 768; } }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 }

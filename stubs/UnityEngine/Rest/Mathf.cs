@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
 
@@ -15,7 +14,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
@@ -26,9 +24,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int seedValue;
 
-        public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
+        public static int seed { set { rng = new System.Random(value); } }
 
         // Integer range: max is excluded.
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

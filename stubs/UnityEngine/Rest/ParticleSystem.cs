@@ -8,19 +8,15 @@ namespace UnityEngine
         public struct CollisionEvent
         {
             public Vector3 intersection { get; set; }
-            public Vector3 normal { get; set; }
-            public Collider collider { get; set; }
         }
 
         readonly List<int> emitted = new List<int>();   // frame of each particle not yet reported
         GameObject current;
         CollisionEvent currentEvent;
-        bool playing = true;
 
-        public bool isPlaying { get { return playing; } }
-
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        // Particles come only from Emit, so playing and stopping change nothing.
+        public void Play() { }
+        public void Stop() { }
         public void Emit(int count) { for (int i = 0; i < count; i++) emitted.Add(Time.frameCount); }
 
         // One event while OnParticleCollision is being sent, none otherwise.
@@ -42,10 +38,10 @@ namespace UnityEngine
             for (int i = 0; i < n && this != null && gameObject.activeInHierarchy; i++)
             {
                 RaycastHit hit;
-                if (!Physics.Raycast(transform.position, Vector3.down, out hit)) continue;
+                if (!Physics.Raycast(new Ray(transform.position, Vector3.down), out hit, float.PositiveInfinity, ~0)) continue;
                 current = hit.collider.gameObject;
-                currentEvent = new CollisionEvent { intersection = hit.point, normal = hit.normal, collider = hit.collider };
-                try { gameObject.SendMessage("OnParticleCollision", current, SendMessageOptions.DontRequireReceiver); }
+                currentEvent = new CollisionEvent { intersection = hit.point };
+                try { Engine.Send(gameObject, "OnParticleCollision", current, false); }
                 finally { current = null; }
             }
         }

@@ -3,19 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-    public struct LayerMask
+    // Layer names are only those the host defines; an unknown name gives -1.
+    public static class LayerMask
     {
         internal static readonly string[] names = new string[32];
-        static LayerMask() { ResetNames(); }
 
-        internal static void ResetNames()
-        {
-            Array.Clear(names, 0, names.Length);
-        }
-
-        public int value { get; set; }
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        internal static void ResetNames() { Array.Clear(names, 0, names.Length); }
 
         public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
     }
@@ -25,18 +18,18 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-        // Distance along the (unit) ray to the surface and the world normal there; no hit from inside.
-        internal virtual bool Intersect(Ray ray, out float distance, out Vector3 normal)
+        // Distance along the (unit) ray to the surface; no hit from inside.
+        internal virtual bool Intersect(Ray ray, out float distance)
         {
-            distance = 0; normal = Vector3.zero; return false;
+            distance = 0; return false;
         }
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             hitInfo = default(RaycastHit);
-            float d; Vector3 n;
-            if (this == null || !enabled || !Intersect(ray, out d, out n) || d > distance) return false;
-            hitInfo = new RaycastHit { collider = this, point = ray.GetPoint(d), normal = n, distance = d };
+            float d;
+            if (this == null || !enabled || !Intersect(ray, out d) || d > distance) return false;
+            hitInfo = new RaycastHit { collider = this, point = ray.GetPoint(d), distance = d };
             return true;
         }
     }
@@ -58,15 +51,14 @@ namespace UnityEngine
             }
         }
 
-        internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+        internal override bool Intersect(Ray ray, out float distance)
         {
-            distance = 0; normal = Vector3.zero;
+            distance = 0;
             // The map to local space is affine, so the ray parameter stays the world distance.
             Vector3 o = transform.InverseTransformPoint(ray.origin);
             Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
             float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
-            int axis = -1;
             for (int i = 0; i < 3; i++)
             {
                 if (float.IsNaN(o[i]) || float.IsNaN(d[i])) return false;
@@ -77,14 +69,11 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-                if (t1 > tNear) { tNear = t1; axis = i; }
+                if (t1 > tNear) tNear = t1;
                 if (t2 < tFar) tFar = t2;
                 if (tNear > tFar) return false;
             }
-            if (axis < 0 || tNear < 0) return false;
-            Vector3 ln = Vector3.zero;
-            ln[axis] = d[axis] > 0 ? -1f : 1f;
-            normal = (transform.TransformPoint(center + ln) - transform.TransformPoint(center)).normalized;
+            if (tNear < 0) return false;
             distance = tNear;
             return true;
         }
@@ -92,15 +81,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
             // The nearest hit on a live, enabled box collider of an active object in the mask.
             hitInfo = default(RaycastHit);

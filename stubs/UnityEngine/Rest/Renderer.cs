@@ -22,12 +22,11 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name; shader = source.shader; color = source.color;
-            mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset;
+            mainTextureOffset = source.mainTextureOffset;
         }
 
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
     }
 
@@ -36,30 +35,20 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         bool instanced;
 
-        public bool enabled { get; set; } = true;
-        public bool useLightProbes { get; set; }
-        public Transform lightProbeAnchor { get; set; }
+        // Nothing is lit, so the light probe settings are not kept.
+        public bool useLightProbes { set { } }
+        public Transform lightProbeAnchor { set { } }
 
-        // Host surface: the mesh's box in the renderer's local space (bounds is its world box).
-        public Bounds localBounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
-
+        // Every placeholder mesh is the unit cube around the renderer's origin; bounds is its world box.
         public Bounds bounds
         {
             get
             {
-                Bounds lb = localBounds;
-                Vector3 e = lb.extents;
-                Bounds b = new Bounds(transform.TransformPoint(lb.center - e), Vector3.zero);
+                Bounds b = new Bounds(transform.TransformPoint(new Vector3(-0.5f, -0.5f, -0.5f)), Vector3.zero);
                 for (int i = 1; i < 8; i++)
-                    b.Encapsulate(transform.TransformPoint(lb.center + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z)));
+                    b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? 0.5f : -0.5f, (i & 2) != 0 ? 0.5f : -0.5f, (i & 4) != 0 ? 0.5f : -0.5f)));
                 return b;
             }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return mats.Length > 0 ? mats[0] : null; }
-            set { Material[] m = mats.Length > 0 ? (Material[])mats.Clone() : new Material[1]; m[0] = value; mats = m; instanced = false; }
         }
 
         // Like Unity, the first read makes this renderer its own copies; the array is a fresh one each time.
