@@ -8,22 +8,19 @@ namespace UnityEngine
         public struct CollisionEvent
         {
             public Vector3 intersection { get; set; }
-            public Vector3 normal { get; set; }
-            public Collider collider { get; set; }
         }
 
         readonly List<int> emitted = new List<int>();   // frame of each particle not yet reported
         GameObject current;
         CollisionEvent currentEvent;
-        bool playing = true;
 
-        public bool isPlaying { get { return playing; } }
-
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        // Particles come only from Emit, so playing and stopping change nothing.
+        public void Play() { }
+        public void Stop() { }
         public void Emit(int count) { for (int i = 0; i < count; i++) emitted.Add(Time.frameCount); }
 
-        public int safeCollisionEventSize { get { return 1; } }
+        // One event while OnParticleCollision is being sent, none otherwise.
+        public int safeCollisionEventSize { get { return current != null ? 1 : 0; } }
 
         // Filled only while OnParticleCollision is being sent for `other`.
         public int GetCollisionEvents(GameObject other, CollisionEvent[] events)
@@ -33,25 +30,18 @@ namespace UnityEngine
             return 1;
         }
 
-        // Each particle emitted in an earlier frame reports one collision below the system.
+        // Each particle emitted in an earlier frame falls straight down from the system; one that lands
+        // on a collider reports that collision, one that hits nothing is gone.
         void Update()
         {
             int n = emitted.RemoveAll(f => f < Time.frameCount);
             for (int i = 0; i < n && this != null && gameObject.activeInHierarchy; i++)
             {
                 RaycastHit hit;
-                Vector3 pos = transform.position;
-                if (Physics.Raycast(pos, Vector3.down, out hit))
-                {
-                    current = hit.collider.gameObject;
-                    currentEvent = new CollisionEvent { intersection = hit.point, normal = hit.normal, collider = hit.collider };
-                }
-                else
-                {
-                    current = gameObject;
-                    currentEvent = new CollisionEvent { intersection = pos, normal = Vector3.up };
-                }
-                try { gameObject.SendMessage("OnParticleCollision", current, SendMessageOptions.DontRequireReceiver); }
+                if (!Physics.Raycast(new Ray(transform.position, Vector3.down), out hit, float.PositiveInfinity, ~0)) continue;
+                current = hit.collider.gameObject;
+                currentEvent = new CollisionEvent { intersection = hit.point };
+                try { Engine.Send(gameObject, "OnParticleCollision", current, false); }
                 finally { current = null; }
             }
         }
