@@ -58,6 +58,8 @@ public class RoomTests
 
 		Play.Drag(new Vector2(300, 600), new Vector2(800, 600));
 		Assert.True((float)Play.Sent("SetStrokeProgress").Last()[0] < 0.01f);
+		Play.Drag(new Vector2(300, 200), new Vector2(400, 200));
+		Assert.True((float)Play.Sent("SetStrokeProgress").Last()[0] < 0.5f); // only the stroke inside counts
 		Play.Drag(new Vector2(300, 200), new Vector2(800, 200));
 		Assert.True((float)Play.Sent("SetStrokeProgress").Last()[0] >= 1);
 		Play.Run(1);

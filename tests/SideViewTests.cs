@@ -71,13 +71,22 @@ public class SideViewTests
 		Assert.Single(Play.All<WalkingAnimal>()); // the entrance is taken: the next one waits in the queue
 		Assert.Single(Play.Save.collectedAnimals);
 
+		Seat examSeat = Child<Seat>(exam, 4);
+		examSeat.modelBlocked = examSeat.modelBlockedActive = examSeat.modelWalkHereHint = null; // a seat without highlight models
 		Play.Tap(first);
-		Play.Tap(Child<Seat>(exam, 4));
+		Play.Tap(examSeat);
 		Assert.Equal(TreatmentState.InProgress, first.animalData.illnessData.state);
 		Play.Until(() => Play.Save.sideViewTime - Play.Save.lastAddedTime > 19.5f);
 		Assert.Single(Play.Save.collectedAnimals); // not before the spawn delay
 		Play.Until(() => Play.Save.collectedAnimals.Length == 0, 1);
 		Assert.Equal(2, Play.All<WalkingAnimal>().Length);
+
+		WalkingAnimal second = Play.All<WalkingAnimal>().First(w => w != first);
+		Play.Until(() => Arrived(second.animalData));
+		HoldKey(KeyCode.UpArrow, 12);
+		Play.Tap(second);
+		Play.Tap(Play.Screen(examSeat.GetComponent<Collider>().bounds.center + new Vector3(0, 0.4f, 0))); // above the patient on it
+		Assert.DoesNotContain(exam.floorData.id + ":4", Path(second.animalData)); // the seat is taken
 	}
 
 	[Fact]
@@ -177,6 +186,8 @@ public class SideViewTests
 		Assert.True(door.doorAnim.IsPlaying("close"));
 		Assert.False(door.doorAnim.IsPlaying("open"));
 		Assert.False(door.GetComponentsInChildren<MultiButton>(true)[0].gameObject.activeSelf);
+		Play.Run(1.1f);
+		Assert.False(door.doorAnim.IsPlaying("close")); // it ran to its end: the door is shut
 	}
 
 	[Fact]

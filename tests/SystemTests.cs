@@ -374,6 +374,12 @@ public class SystemTests
 		save.day = 1; save.collectedAnimals = new AnimalData[0];
 		Assert.True(left.IsFulfilled()); // day 1 is done
 
+		FloorPurchased floor = Add<FloorPurchased>(), noFloor = Add<FloorPurchased>();
+		noFloor.inverse = true;
+		FloorPurchased.OnPurchased();
+		Assert.True(floor.IsFulfilled());
+		Assert.False(noFloor.IsFulfilled());
+
 		DecoPurchased deco = Add<DecoPurchased>(), noDeco = Add<DecoPurchased>();
 		noDeco.invert = true;
 		Assert.False(deco.IsFulfilled());

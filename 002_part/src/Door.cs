@@ -96,9 +96,10 @@ public class Door:Seat{
         string open = _inside? "open" : "close";
         if(open!=currentAni){
             currentAni=open;
+            doorAnim[open].speed=1;
             doorAnim.Play(open);
 
-            SoundPlayer.Instance.Play(ESound.OpenDoorWood, transform.position);
+            if(!firstCheck) SoundPlayer.Instance.Play(ESound.OpenDoorWood, transform.position);
 
         }
 

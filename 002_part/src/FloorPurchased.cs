@@ -7,9 +7,9 @@ public class FloorPurchased : QuestCondition
 
     public static void OnPurchased()
     {
-        // Only one instance is set; others with different inverse keep false.
-        var q = FindObjectOfType<FloorPurchased>();
-        q.purchased = true;
+        // Every instance is set, whatever its inverse; with none there is nothing to set.
+        foreach (var q in FindObjectsOfType<FloorPurchased>())
+            q.purchased = true;
     }
 
     public override bool IsFulfilled()

@@ -69,12 +69,6 @@ public class Seat : Waypoint {
 	/// and returns.
 	/// </summary>
 	public void UpdateState() {
-		// Without all three highlight models there is nothing to show, so the state is left
-		// unchanged.
-		if(modelBlocked==null || modelBlockedActive==null || modelWalkHereHint==null) {
-			return;
-		}
-		
 		AnimalData[] allAnimals = Game.GetSaveData().animalData;
 		int floorId = GetFloor().floorData.id;
 		

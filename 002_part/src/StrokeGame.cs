@@ -180,6 +180,7 @@ public class StrokeGame : FingerHelper
 				if (!IsInRect(_fingerPos))
 				{
 					Debug.Log("outside rect, ignoring movement");
+					strokeDistance -= magnitude;
 				}
 				else
 				{
@@ -197,6 +198,8 @@ public class StrokeGame : FingerHelper
 				// Scales from 1 for a stroke exactly at strokeAngle to 0 at 30° off.
 				float diffAngle = Mathf.Abs ((angle - forwardAngle) / diffAngleMax);
 				diffAngle = Mathf.Clamp01 (1 - diffAngle);
+				// the move counts only by that factor, so a stroke off the angle advances less
+				strokeDistance -= magnitude * (1 - diffAngle);
 
 				float _nextTap = (float)(currentTap + 1) / (float)treatmentData.tapCount;
 				float maxStrokeDistance = treatmentData.strokeDistance * _nextTap;
