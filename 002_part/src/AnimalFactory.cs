@@ -21,7 +21,7 @@ public class AnimalFactory : MonoBehaviour
 		SaveData saveData = Game.GetSaveData();
 		
 		// Side view time counts only while the hospital level is loaded, scaled by timeScale.
-		saveData.sideViewTime += Time.deltaTime * Time.timeScale;
+		saveData.sideViewTime += Time.deltaTime;
 
 		// is waiting animal?
 		if (saveData.collectedAnimals.Length > 0 && saveData.sideViewTime - saveData.lastAddedTime >= Game.GetInstance().animalSpawnDelaySeconds)

@@ -51,6 +51,7 @@ public class HospitalMovie : ScaleformMovie {
 		SWFLoader loader = UnityEngine.Object.FindObjectOfType<SWFLoader>();
 		loader.hm.Destroy();
 		loader.hm = null;
+		swfHasCompletedStartMethod = false;
 	}
 	
 	public override void OnRegisterSWFCallback(Value movieRef) {

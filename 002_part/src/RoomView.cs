@@ -117,9 +117,9 @@ public class RoomView : DebugUILevel
 
 		while (lerp < 1)
 		{
-			// Scaling by timeScale makes the move pause while the game is paused; with timeScale 1
+			// deltaTime is scaled, so the move pauses while the game is paused; with timeScale 1
 			// it takes cameraMoveTime, i.e. 1.5 seconds.
-			lerp += Time.deltaTime / cameraMoveTime * Time.timeScale;
+			lerp += Time.deltaTime / cameraMoveTime;
 			LerpCamPos(cam, lerp);
 			yield return new WaitForSeconds(0.0001f);
 		}
@@ -187,10 +187,11 @@ public class RoomView : DebugUILevel
 		var td = currentTreatment.itemData[numCorrectlyDroppedItems];
 
 		string[] _anis = new string[] { td.wrong };
-		// Stops every coroutine on this object, including a running camera move, so that two
-		// blends do not fight over the animation.
+		// Stops every coroutine on this object, so that two blends do not fight over the animation;
+		// a running camera move starts again toward the current item's camera.
 		StopAllCoroutines();
 		StartCoroutine(Blend(_anis, td.idle));
+		ChangeCamera(numCorrectlyDroppedItems);
 
 		// play a killer sound
 		SoundPlayer.Instance.Play(ESound.dope_out_negative);

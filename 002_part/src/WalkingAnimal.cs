@@ -255,7 +255,7 @@ public class WalkingAnimal : Animal {
 			case TreatmentState.Waiting:
 				// Waiting time only runs out while leaveIfWaitingForTooLong is set; it is scaled
 				// by timeScale. Otherwise nothing is subtracted and the animal idles forever.
-				float waitTimeLeft = leaveIfWaitingForTooLong ? Time.deltaTime*Time.timeScale : 0.0f;
+				float waitTimeLeft = leaveIfWaitingForTooLong ? Time.deltaTime : 0.0f;
 				float newWaitTime = animalData.illnessData.entranceWaitTime - waitTimeLeft;
 				
 				if(newWaitTime<0) {

@@ -248,7 +248,7 @@ public class WalkingAnimationHelper : MonoBehaviour
             // angle is at least the threshold implied by a non-zero direction change; if start and
             // target rotations are equal, angle is 0 and the step becomes infinite, which ends the
             // loop after one frame.
-            lerp -= Time.deltaTime * Time.timeScale * (180f / angle);
+            lerp -= Time.deltaTime * (180f / angle);
             // A tiny wait still yields only once per frame.
             yield return new WaitForSeconds(0.0001f);
         }

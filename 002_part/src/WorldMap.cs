@@ -102,8 +102,10 @@ public class WorldMap : DebugUILevel
 
         }else
         {
-            // This branch does not check GetInstance for null as the branch above does.
-            HospitalMovie.GetInstance().ShowStartPopup(false);
+            if (HospitalMovie.GetInstance() != null)
+            {
+                HospitalMovie.GetInstance().ShowStartPopup(false);
+            }
             Debug.LogWarning("initializing worldmap because the start popup is not shown anymore");
             if (startComplete)
             {
