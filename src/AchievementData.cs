@@ -8,9 +8,9 @@ using System;
 public class AchievementData
 {
 	public int[] completedAchievements = new int[0];
-	public int[] numHealedAnimals = new int[7];
+	public int[] numHealedAnimals = new int[(int)AnimalType.COUNT];
 	
-	public int[] strokeGamesCompleted = new int[96];
+	public int[] strokeGamesCompleted = new int[(int)StrokeGameAni.COUNT];
 	public int[] datesLoggedIn = new int[0];
 	public int[] clickedButtons = new int[5];
 }

@@ -127,7 +127,7 @@ public class MonkeyLady : MonoBehaviour {
             end=false;
             Debug.Log("go back to start screen");
             enabled=false;
-            Game.ChangeLevel("world_map");
+            Game.ChangeLevel(Game.levelWorldMap);
         }
 
     }

@@ -71,10 +71,10 @@ public class SaveData : ISaveGame
 
         //fix for old save games (1.6 or below): newly added save data fields in AchievementData
 
-        if (achievementData.numHealedAnimals == null || achievementData.numHealedAnimals.Length != 7)
+        if (achievementData.numHealedAnimals == null || achievementData.numHealedAnimals.Length != (int)AnimalType.COUNT)
         {
             Debug.Log("savegame migration: achievementData.numHealedAnimals");
-            int[] numHealedAnimalsBackup = new int[7];
+            int[] numHealedAnimalsBackup = new int[(int)AnimalType.COUNT];
             for (int i = 0; achievementData.numHealedAnimals != null && i < achievementData.numHealedAnimals.Length; i++)
             {
                 numHealedAnimalsBackup[i] = achievementData.numHealedAnimals[i];
@@ -82,10 +82,10 @@ public class SaveData : ISaveGame
             achievementData.numHealedAnimals = numHealedAnimalsBackup;
         }
 
-        if (achievementData.strokeGamesCompleted == null || achievementData.strokeGamesCompleted.Length != 96)
+        if (achievementData.strokeGamesCompleted == null || achievementData.strokeGamesCompleted.Length != (int)StrokeGameAni.COUNT)
         {
             Debug.Log("savegame migration: achievementData.strokeGamesCompleted");
-            int[] strokeGamesCompleted = new int[96];
+            int[] strokeGamesCompleted = new int[(int)StrokeGameAni.COUNT];
             for (int i = 0; achievementData.strokeGamesCompleted != null && i < achievementData.strokeGamesCompleted.Length; i++)
             {
                 strokeGamesCompleted[i] = achievementData.strokeGamesCompleted[i];

@@ -49,11 +49,11 @@ public class ScaleformLevel : Level {
 		if(this is RoomView || this is WorldMap) {
 			Debug.Log("leaving examination room...");
 			string continent = Game.activeContinent.ToString().ToLower();
-			Game.ChangeLevel("sideview_"+continent);
+			Game.ChangeLevel(Game.levelSideView+continent);
 		}
 		else if(this is SideViewLevel) {
 			Debug.Log("go back to start screen");
-			Game.ChangeLevel("world_map");
+			Game.ChangeLevel(Game.levelWorldMap);
 		}
 	}
 }

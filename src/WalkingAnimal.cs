@@ -127,9 +127,9 @@ public class WalkingAnimal : Animal {
 		}
 		
 		TreatmentState state = animalData.illnessData.state;
-		// The cast relies on the enum order: values 4 and above are the finished states listed,
-		// and Failed is also checked by name.
-		if(state==TreatmentState.Failed || (int)state>=4) {  //Healed | Completed | Failed | RewardDropped
+		// This relies on the enum order: Healed and the states after it are finished, and Failed is
+		// also checked by name.
+		if(state==TreatmentState.Failed || state>=TreatmentState.Healed) {  //Healed | Completed | Failed | RewardDropped
 			Debug.LogWarning("cannot click animal with failed or healed/completed treatment!");
 			return;
 		}
