@@ -66,7 +66,7 @@ public class AnimalBubble : MonoBehaviour
 		screenPos = Camera.main.WorldToScreenPoint(bubbleAnchor.position + anchorOffset);
 		
 		// Scales against an 800 px screen height; at 1600 px the 128 px bubble is drawn at 256 px.
-		scale = (float)Screen.height / 800f;
+		scale = Screen.height / 800f;
 		scale *= size;
 
 		if (moveLeft)

@@ -192,7 +192,7 @@ public class DecoManager:MonoBehaviour {
         _y = Screen.height-_y;
         Debug.Log("Deco OnItemDropped: "+_item+" at pos "+_x +"/"+_y );
 
-        GameObject clickedObject = ClickRayCast.GetObjectUnderPoint((float)_x, (float)_y);
+        GameObject clickedObject = ClickRayCast.GetObjectUnderPoint(_x, _y);
 
         Debug.Log("clicked "+clickedObject);
 

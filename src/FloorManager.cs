@@ -430,8 +430,7 @@ public class FloorManager:FingerHelper{
 
 
     int GetFloorIndex(Floor _floor){
-        int idx = floors.IndexOf(_floor);
-        return idx;
+        return floors.IndexOf(_floor);
     }
 
 

@@ -21,8 +21,6 @@ public class FloorPopupOpen : QuestCondition
 
     public override bool IsFulfilled()
     {
-        var open2 = open;
-
-        return open2 != inverse;
+        return open != inverse;
     }
 }

@@ -291,7 +291,6 @@ public class Game : MonoBehaviour
 
     public static int GetGameProgress()
     {
-        int retVal = Game.GetLevelByXp(Game.GetSaveData().xp);
-        return retVal;
+        return Game.GetLevelByXp(Game.GetSaveData().xp);
     }
 }

@@ -141,7 +141,7 @@ public class StrokeGame : FingerHelper
 
 				// DrawLine counts a stroke as done only once progress has reached the next step
 				// boundary.
-				float nextTap = (float)(currentTap + 1) / (float)treatmentData.tapCount;
+				float nextTap = (float)(currentTap + 1) / treatmentData.tapCount;
 
 				if (progress >= nextTap && currentTap < treatmentData.tapCount)
 				{
@@ -201,7 +201,7 @@ public class StrokeGame : FingerHelper
 				// the move counts only by that factor, so a stroke off the angle advances less
 				strokeDistance -= magnitude * (1 - diffAngle);
 
-				float _nextTap = (float)(currentTap + 1) / (float)treatmentData.tapCount;
+				float _nextTap = (float)(currentTap + 1) / treatmentData.tapCount;
 				float maxStrokeDistance = treatmentData.strokeDistance * _nextTap;
 				// Caps stroke distance at the current step's share, so one long stroke cannot
 				// finish several steps.

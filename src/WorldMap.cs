@@ -35,7 +35,7 @@ public class WorldMap : DebugUILevel
 
         // Only the first building whose continent matches the active one is initialised; the
         // others stay empty.
-        buildings = FindObjectsOfType<WorldBuilding>() as WorldBuilding[];
+        buildings = FindObjectsOfType<WorldBuilding>();
         for (int i = 0; i < buildings.Length; i++)
         {
             if (buildings[i].continent == Game.activeContinent)
