@@ -7,18 +7,18 @@ public class AnimalHasState : QuestCondition
     public override bool IsFulfilled()
     {
         // True as soon as any animal has any one of the listed states.
-        var animalDataes = Game.GetSaveData().animalData;
+        var animals = Game.GetSaveData().animalData;
 
-        if(animalDataes == null || animalDataes.Length == 0)
+        if(animals == null || animals.Length == 0)
         {
             return false;
         }
             
-        for(int l = 0; l < animalDataes.Length; l++)
+        for(int l = 0; l < animals.Length; l++)
         {
             for(int i = 0; i < states.Length; i++)
             {
-                if (states[i] == animalDataes[l].illnessData.state)
+                if (states[i] == animals[l].illnessData.state)
                 {
                     return true;
                 }

@@ -6,8 +6,8 @@ public class AnimalInRoom : SentToCorrectDoor
 	{
         // Animals not in the walking list are taken to be inside a room; the count compares the
         // list to all saved animals.
-        var numNotMoving = Managers.walkingAnimalManager.animals.Count;
+        var numWalking = Managers.walkingAnimalManager.animals.Count;
         var numTotal = Game.GetSaveData().animalData.Length;
-        return numTotal > numNotMoving;
+        return numTotal > numWalking;
 	}
 }

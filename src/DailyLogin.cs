@@ -27,16 +27,16 @@ public class DailyLogin : Achievement
 
 		DateTime dt = DateTime.UtcNow;
 		// Packs the date as yyyymmdd, for example 2024-03-07 becomes 20240307.
-		int earlierIntDay = (dt.Year * 10000) + (dt.Month * 100) + dt.Day;
+		int todayIntDay = (dt.Year * 10000) + (dt.Month * 100) + dt.Day;
 		
 		int[] earlierDays = Game.GetSaveData().achievementData.datesLoggedIn;
 
 		// check whether user has already logged in today
 		for (int i = 0; i < earlierDays.Length; i++)
 		{
-			if (earlierDays[i] == earlierIntDay)
+			if (earlierDays[i] == todayIntDay)
 			{
-				Debug.Log("already logged in on date=" + earlierIntDay + " before...");
+				Debug.Log("already logged in on date=" + todayIntDay + " before...");
 				return;
 			}
 		}
@@ -47,10 +47,10 @@ public class DailyLogin : Achievement
 		{
 			newEarlierDays[i] = earlierDays[i];
 		}
-		newEarlierDays[newEarlierDays.Length - 1] = earlierIntDay;
+		newEarlierDays[newEarlierDays.Length - 1] = todayIntDay;
 		
 		Game.GetSaveData().achievementData.datesLoggedIn = newEarlierDays;
-		Debug.Log("added login date=" + earlierIntDay);
+		Debug.Log("added login date=" + todayIntDay);
 		
 		int money = Game.GetSaveData().money;
 		FlurryHandler.LogEvent("Coins_login", "Coins", money.ToString());

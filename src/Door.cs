@@ -93,11 +93,11 @@ public class Door:Seat{
     void UpdateDoor(bool _inside){
 
         // "open" plays while a patient is at the door, "close" when it is empty.
-        string open = _inside? "open" : "close";
-        if(open!=currentAni){
-            currentAni=open;
-            doorAnim[open].speed=1;
-            doorAnim.Play(open);
+        string ani = _inside? "open" : "close";
+        if(ani!=currentAni){
+            currentAni=ani;
+            doorAnim[ani].speed=1;
+            doorAnim.Play(ani);
 
             if(!firstCheck) SoundPlayer.Instance.Play(ESound.OpenDoorWood, transform.position);
 

@@ -120,13 +120,13 @@ public class HospitalAchievementSystem : AchievementSystem
 		AddAchievement(new BuyDeco(15, 0, 3, "achievement_schoen_hier"));
 		AddAchievement(new BuyDeco(20, 0, 4, "achievement_messie"));
 		
-		DecoItem[] deco_flute = new DecoItem[] { DecoItem.deco_africa_desertrose };
-		DecoItem[] deco_flower = new DecoItem[] { DecoItem.deco_africa_mask1, DecoItem.deco_africa_mask2 };
+		DecoItem[] deco_flower = new DecoItem[] { DecoItem.deco_africa_desertrose };
+		DecoItem[] deco_masks = new DecoItem[] { DecoItem.deco_africa_mask1, DecoItem.deco_africa_mask2 };
 		DecoItem[] deco_xylophone = new DecoItem[] { DecoItem.deco_africa_windxylophone };
 		DecoItem[] deco_elephant = new DecoItem[] { DecoItem.deco_africa_caveart };
 
-		AddAchievement(new BuyDeco(20, 0, 0, "achievement_blumig", deco_flute, "FLOWER"));
-		AddAchievement(new BuyDeco(20, 0, 0, "achievement_maskenball", deco_flower, "MASKS"));
+		AddAchievement(new BuyDeco(20, 0, 0, "achievement_blumig", deco_flower, "FLOWER"));
+		AddAchievement(new BuyDeco(20, 0, 0, "achievement_maskenball", deco_masks, "MASKS"));
 		AddAchievement(new BuyDeco(20, 0, 0, "achievement_es_klimpert", deco_xylophone, "WINDXYLOPHONE"));
 		AddAchievement(new BuyDeco(20, 0, 0, "achievement_kroesus", deco_elephant, "ELEPHANT"));
 

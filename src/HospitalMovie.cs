@@ -206,12 +206,12 @@ public class HospitalMovie : ScaleformMovie {
 	public void OnTreatmentItemDropped(double _x, double _y) {
 		FloorManager.scrollingEnabled = true;
 	
-		// This assumes the current level is a RoomView; any other level makes er null.
-		RoomView er = LevelLoader.GetLevel() as RoomView;
+		// This assumes the current level is a RoomView; any other level makes room null.
+		RoomView room = LevelLoader.GetLevel() as RoomView;
 		
 		//y-coordinates in unity are mirrored
 		_y = Screen.height - _y;
-		bool dropSuccess = er.HitTestAnimal((float)_x, (float)_y);
+		bool dropSuccess = room.HitTestAnimal((float)_x, (float)_y);
 		Debug.Log("treatment item dropped at: "+_x+"/"+_y+" hit on animal:"+dropSuccess);
 		
 		SendToFlash("OnTreatmentItemDropResult", dropSuccess);
@@ -220,12 +220,12 @@ public class HospitalMovie : ScaleformMovie {
 	public void ShowTreatmentItemFeedback(bool _isCorrectItem) {
 		Debug.Log("treatment item feedback: isCorrectItem="+_isCorrectItem);
 
-		RoomView er = LevelLoader.GetLevel() as RoomView;
+		RoomView room = LevelLoader.GetLevel() as RoomView;
 		if(_isCorrectItem) {
-			er.OnCorrectItemDropped();
+			room.OnCorrectItemDropped();
 		}
 		else {
-			er.ShowFeedbackWrongItem();
+			room.ShowFeedbackWrongItem();
 		}
 	}
 	
@@ -240,13 +240,13 @@ public class HospitalMovie : ScaleformMovie {
 		for(int i=0; i < t.itemData.Length; i++) {
 			TreatmentData td = t.itemData[i];
 			
-			RoomView er = LevelLoader.GetLevel() as RoomView;
-			if(er == null) {
+			RoomView room = LevelLoader.GetLevel() as RoomView;
+			if(room == null) {
 				Debug.LogError("ExaminationRoom should not be null when showing treatment items");
 				return;
 			}
 			
-			string itemName = er.GetItemString(td.item);
+			string itemName = room.GetItemString(td.item);
 			Debug.Log("add item: "+itemName);
 			// Treatment items use their loop index as id and have no price or level.
 			ItemData itemData = new ItemData(i, itemName, 0, 0, td.strokeGameType);

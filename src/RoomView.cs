@@ -72,9 +72,9 @@ public class RoomView : DebugUILevel
 		Treatment currentTreatment = Managers.treatmentManager.GetCurrentTreatment(animal.animalData);
 
 		// set initial behavior
-		var initialShit = currentTreatment.itemData[0].idle;
-		Debug.Log("ani play: " + initialShit);
-		animal.GetAnim().Play(initialShit);
+		var initialIdle = currentTreatment.itemData[0].idle;
+		Debug.Log("ani play: " + initialIdle);
+		animal.GetAnim().Play(initialIdle);
 
 		Debug.Log("StartTreatmentMinigame: show treatment inventory");
 		if(HospitalMovie.GetInstance() != null)
@@ -250,17 +250,17 @@ public class RoomView : DebugUILevel
 
 		// hat die behandlung nach dem aktuellen item
 
-		var treatmentLength = currentIllness.treatmentQueue.Length -1;
+		var lastTreatmentIndex = currentIllness.treatmentQueue.Length -1;
 		// The animal is healed only when the last treatment in the queue and its last item are
 		// both done.
-		bool finalTreatment = animal.animalData.illnessData.activeTreatmentIndex == treatmentLength;
+		bool finalTreatment = animal.animalData.illnessData.activeTreatmentIndex == lastTreatmentIndex;
 
 		// hat der letzte treatment
 
-		int itemLength = currentTreatment.itemData.Length - 1;
-		Debug.Log("item status: " + itemLength + " / " + numCorrectlyDroppedItems);
+		int lastItemIndex = currentTreatment.itemData.Length - 1;
+		Debug.Log("item status: " + lastItemIndex + " / " + numCorrectlyDroppedItems);
 
-		bool finalItem = itemLength == numCorrectlyDroppedItems;
+		bool finalItem = lastItemIndex == numCorrectlyDroppedItems;
 
 		var animIsNowHealed = finalTreatment && finalItem;
 		if (animIsNowHealed)

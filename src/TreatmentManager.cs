@@ -31,13 +31,13 @@ public class TreatmentManager : MonoBehaviour
     /// returns specific combinations of illness and animalType.
     /// Example return value: [scratch sheep, scratch rabbit, ...]
     /// </summary>
-    /// <param name="_floodOnlyNeedsToBeUnlocked">
+    /// <param name="_floorOnlyNeedsToBeUnlocked">
     /// A <see cref="System.Boolean"/>
     /// </param>
     /// <returns>
     /// A list of <see cref="SupportedIllness"/>
     /// </returns>
-    public List<SupportedIllness> GetSupportedIllnesses(bool _floodOnlyNeedsToBeUnlocked = false) 
+    public List<SupportedIllness> GetSupportedIllnesses(bool _floorOnlyNeedsToBeUnlocked = false) 
     {
         // The floors field is only a cache for HasFloor during this call and is cleared
         // afterwards.
@@ -67,7 +67,7 @@ public class TreatmentManager : MonoBehaviour
                 
                 // With true, built floors are ignored and only the event day and level filters
                 // apply.
-                if (_floodOnlyNeedsToBeUnlocked || CanServeIllness(ill, animalType))
+                if (_floorOnlyNeedsToBeUnlocked || CanServeIllness(ill, animalType))
                 {
                     SupportedIllness si = new SupportedIllness();
                     si.animalType = animalType;

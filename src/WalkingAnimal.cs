@@ -210,12 +210,12 @@ public class WalkingAnimal : Animal {
 		}
 		else if(animHelper.IsMoveAllowed()) {
 			//move towards current waypoint
-			float moveSped = target.waypointType==WaypointType.ElevatorOut ? moveSpeed*2 : moveSpeed;
+			float speed = target.waypointType==WaypointType.ElevatorOut ? moveSpeed*2 : moveSpeed;
 			Vector3 wpDistance = target.transform.position - start.transform.position;
 			// Progress is a 0..1 fraction of the segment, e.g. speed 1 on a 4-unit segment adds
 			// 0.25 per second, so speed stays constant whatever the segment length. ElevatorOut
 			// segments move at double speed.
-			animalData.wpProgress += moveSped * Time.deltaTime / wpDistance.magnitude;
+			animalData.wpProgress += speed * Time.deltaTime / wpDistance.magnitude;
 			animalData.wpProgress = Mathf.Clamp01(animalData.wpProgress);
 			transform.position = start.transform.position + (animalData.wpProgress * wpDistance);
 			
@@ -255,8 +255,8 @@ public class WalkingAnimal : Animal {
 			case TreatmentState.Waiting:
 				// Waiting time only runs out while leaveIfWaitingForTooLong is set; it is scaled
 				// by timeScale. Otherwise nothing is subtracted and the animal idles forever.
-				float waitTimeLeft = leaveIfWaitingForTooLong ? Time.deltaTime : 0.0f;
-				float newWaitTime = animalData.illnessData.entranceWaitTime - waitTimeLeft;
+				float waitTimePassed = leaveIfWaitingForTooLong ? Time.deltaTime : 0.0f;
+				float newWaitTime = animalData.illnessData.entranceWaitTime - waitTimePassed;
 				
 				if(newWaitTime<0) {
 					Debug.LogWarning("failed animal will leave the hospital");
@@ -330,8 +330,8 @@ public class WalkingAnimal : Animal {
 			
 			case TreatmentState.Completed:
 				Debug.Log("completed animal is now dropping the reward coins");
-				Illness illnessData = Managers.treatmentManager.GetIllnessById(animalData.illnessData.illnessId);
-				Game.AddClickableCoins(illnessData.moneyReward, illnessData.xpReward);
+				Illness illness = Managers.treatmentManager.GetIllnessById(animalData.illnessData.illnessId);
+				Game.AddClickableCoins(illness.moneyReward, illness.xpReward);
 				animalData.illnessData.state = TreatmentState.RewardDropped;
 				
 				manager.GoToEntranceFloorWP(animalData, manager.spawnPosId);
